@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HealthBar : MonoBehaviour
+{
+	private Image img;
+	
+	void Start ()
+	{
+		// Game types 3 and 4 hide the whole bar.
+		if(GamePlay.agent.gameType==3 || GamePlay.agent.gameType==4)
+		{
+			transform.parent.gameObject.SetActive(false);
+		}
+		img = transform.GetComponent<Image>();
+	}
+
+	void Update ()
+	{
+		// Health 3 is treated as full, e.g. 2 gives a fill of about 0.67.
+		float fillValue =  (float)GamePlay.agent.health/3;
+		img.fillAmount = fillValue;
+	}
+}

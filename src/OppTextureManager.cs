@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class OppTextureManager : MonoBehaviour {
+    public int number;
+    public Renderer body;
+    public Texture[] textures;
+
+    public static int textureNumber;
+
+    private static int count=0;
+
+	// Use this for initialization
+	void Start () {
+
+         // Modes 1, 2, 4, 5 and type-1 opponents in mode 3 get a random skin; other opponents take
+         // textures in order.
+         if (GamePlay.agent.gameType == 1 || GamePlay.agent.gameType == 2 || (GamePlay.agent.gameType == 3 && this.GetComponent<Opponent>().type==1) || GamePlay.agent.gameType == 4 || GamePlay.agent.gameType == 5)
+        {
+            setRandomTexture();
+
+           
+        }else
+         {
+
+             // The static counter hands out textures from the last one down: the first opponent
+             // gets index total - 1. It is never reset here, so it keeps counting across scene
+             // loads.
+             int num = MapManager.agent.policeModeTotalOpponents - textureNumber-1;
+             print("Texrue...." + num);
+             textureNumber++;
+             body.material.mainTexture = textures[num];
+         }
+	
+	}
+	
+    public void setRandomTexture()
+    {
+        // Range with int bounds excludes the maximum, so number is 1 to 5 and textures needs at
+        // least five entries.
+        number = Random.Range(0, 5)+1;
+       body.material.mainTexture=textures[number-1];
+    }
+
+    public void setTexture(int indx)
+    {
+        body.material.mainTexture = textures[indx];
+    }
+
+}
