@@ -1,0 +1,31 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Base of the tests: the engine is one per process, so each test starts from nothing, with fresh preferences.</summary>
+public abstract class GameTest : IDisposable
+{
+	protected GameTest()
+	{
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		Debug.quiet = true;
+	}
+
+	/// <summary>Starts the host at a scene, as `dotnet run --project host -- SCENE` does.</summary>
+	protected static void Start(string scene, bool classic = false)
+	{
+		Host.Runner.Start(scene, null, classic);
+	}
+
+	protected static string Run(params string[] commands)
+	{
+		string output = "";
+		foreach (string c in commands) output += Host.Runner.Execute(c) + "\n";
+		return output;
+	}
+
+	public void Dispose() { Engine.Reset(); }
+}
