@@ -100,6 +100,8 @@ public class LevelSelection : MonoBehaviour
 
 		if (gameType == (int)GameType.RallyRace) {
 			gameTypeLevelName = "LevelRank_";
+		}else if (gameType == (int)GameType.CheckpointChallenge) {
+			gameTypeLevelName = "CheckpointLevelRank";
 		}else if (gameType == (int)GameType.HumanPursuit) {
 			gameTypeLevelName = "HPLevelRank";
 		}else if (gameType == (int)GameType.SmashAndCrash) {

@@ -445,6 +445,7 @@ public class Opponent : Vehicle
 			if (transform.position.z > GamePlay.player.transform.position.z) {
 				if (transform.position.z < GamePlay.player.transform.position.z + 100f && transform.GetComponent<Collider>().enabled) {
 					shootableFlag=1;
+					checkPointer();
 				}
 			}
 		}
@@ -488,7 +489,22 @@ public class Opponent : Vehicle
 		pointer.gameObject.SetActive (false);
 	}
 
+	/// <summary>
+	/// Moves the pointer to the nearest shootable car ahead that is not yet destroyed.
+	/// </summary>
 	public void checkPointer(){
+		Opponent nearest=null;
+		nearestDistance=500f;
+		foreach(Transform car in GamePlay.agent.opponentsParent.transform){
+			Opponent opp=car.GetComponent<Opponent>();
+			float ahead=car.position.z-GamePlay.player.transform.position.z;
+			opp.disablePointer();
+			if(opp.shootableFlag==1 && car.GetComponent<Enemy>().currStrength!=1000 && ahead>0 && ahead<nearestDistance){
+				nearestDistance=ahead;
+				nearest=opp;
+			}
+		}
+		if(nearest!=null) nearest.enablePointer();
 	}
 
 	public void hideVehicle(){

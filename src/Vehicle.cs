@@ -29,6 +29,7 @@ public class Vehicle : MonoBehaviour {
 	void Start () {
 		// Distance is measured from the lap arch; a vehicle 10 units behind it starts at -10.
 		distance=-(GamePlay.agent.lapArch.position.z-transform.position.z);
+		currDistance=distance;
 		lap=1;
 		reached=0;
 		OnStart();
@@ -65,7 +66,7 @@ public class Vehicle : MonoBehaviour {
 				GamePlay.agent.knockOutLastOne();	
 			}
 			timeTaken=GamePlay.agent.gameTime;
-			RaceComplete.agent.setTimeLabel(rank, timeTaken);
+			if(RaceComplete.agent!=null) RaceComplete.agent.setTimeLabel(rank, timeTaken);
 
 		}
 

@@ -17,8 +17,7 @@ public class VehicleRewardVidoHandler : MonoBehaviour {
 
 
 	public static void OnRewardUnlockVehicle() {
-	
-	
+		PlayerPrefs.SetInt ("VehicleStatus" + JCBridge.requestNumber, 1);
 	}
 
 	public void WatchVideoAd() {

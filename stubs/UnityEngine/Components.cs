@@ -40,8 +40,32 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
+		internal static readonly List<Rigidbody> all = new List<Rigidbody>();
 		public bool isKinematic;
+		public bool useGravity = true;
+		public Vector3 velocity;
+		public Rigidbody() { all.Add(this); }
 		public void MovePosition(Vector3 position) { transform.position = position; }
+
+		/// <summary>Falls under gravity, and comes to rest on top of a solid (non-trigger) collider it sinks into.</summary>
+		internal void Fall()
+		{
+			velocity += Physics.gravity * Time.deltaTime;
+			transform.position += velocity * Time.deltaTime;
+			foreach (Collider own in GetComponents<Collider>())
+			{
+				if (!own.Live || own.isTrigger) continue;
+				Bounds box = own.bounds;
+				foreach (Collider other in Collider.all.Where(c => c.Live && !c.isTrigger && c.gameObject != gameObject).ToList())
+				{
+					Bounds ground = other.bounds;
+					if (!box.Intersects(ground) || ground.max.y > box.center.y) continue;
+					transform.position += new Vector3(0, ground.max.y - box.min.y, 0);
+					velocity.y = 0;
+					box = own.bounds;
+				}
+			}
+		}
 	}
 
 	public struct RaycastHit
@@ -56,10 +80,14 @@ namespace UnityEngine
 	{
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-		/// <summary>Sends OnTriggerEnter once to both sides of a newly overlapping pair where one is a
-		/// trigger, and OnTriggerExit when they part.</summary>
+		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+
+		/// <summary>Moves the bodies that fall under gravity, then sends OnTriggerEnter once to both
+		/// sides of a newly overlapping pair where one is a trigger, and OnTriggerExit when they part.</summary>
 		internal static void Step()
 		{
+			Rigidbody.all.RemoveAll(b => b.destroyed);
+			foreach (Rigidbody body in Rigidbody.all.Where(b => b.useGravity && !b.isKinematic && b.gameObject.live && b.gameObject.activeInHierarchy).ToList()) body.Fall();
 			Collider.all.RemoveAll(c => c.destroyed);
 			List<Collider> live = Collider.all.Where(c => c.Live).ToList();
 			List<Bounds> boxes = live.Select(c => c.bounds).ToList();

@@ -86,18 +86,18 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.Advance();
-			foreach (MonoBehaviour mb in Runnable()) if (!mb.started) { mb.started = true; if (Call(mb, "Start", null, false) is IEnumerator e) StartCoroutine(mb, e, "Start"); }
-			foreach (MonoBehaviour mb in Runnable()) if (mb.started) Call(mb, "FixedUpdate", null, false);
+			foreach (MonoBehaviour mb in Runnable()) if (!mb.started && Runs(mb)) { mb.started = true; if (Call(mb, "Start", null, false) is IEnumerator e) StartCoroutine(mb, e, "Start"); }
+			foreach (MonoBehaviour mb in Runnable()) if (mb.started && Runs(mb)) Call(mb, "FixedUpdate", null, false);
 			Physics.Step();
-			foreach (MonoBehaviour mb in Runnable()) if (mb.started) Call(mb, "Update", null, false);
+			foreach (MonoBehaviour mb in Runnable()) if (mb.started && Runs(mb)) Call(mb, "Update", null, false);
 			RunCoroutines();
 			foreach (PendingInvoke i in invokes.Where(i => i.at <= Time.time).ToList())
 			{
 				invokes.Remove(i);
 				if (i.owner && i.owner.isActiveAndEnabled) Call(i.owner, i.method, null, false);
 			}
-			foreach (MonoBehaviour mb in Runnable()) if (mb.started) Call(mb, "LateUpdate", null, false);
-			foreach (MonoBehaviour mb in Runnable()) if (mb.started) Call(mb, "OnGUI", null, false);
+			foreach (MonoBehaviour mb in Runnable()) if (mb.started && Runs(mb)) Call(mb, "LateUpdate", null, false);
+			foreach (MonoBehaviour mb in Runnable()) if (mb.started && Runs(mb)) Call(mb, "OnGUI", null, false);
 			UI.Graphic.RebuildDirty();
 			foreach (KeyValuePair<Object, float> d in pendingDestroys.Where(d => d.Value <= Time.time).ToList())
 			{
@@ -113,8 +113,11 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Runnable()
 		{
-			return behaviours.Where(mb => !mb.destroyed && mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy).ToList();
+			return behaviours.Where(mb => !mb.destroyed && mb.awoken && Runs(mb)).ToList();
 		}
+
+		/// <summary>Checked again at each call: a script disabled or deactivated earlier in the same loop is skipped, as in the engine.</summary>
+		static bool Runs(MonoBehaviour mb) { return !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy; }
 
 		internal static IEnumerable<Transform> Hierarchy(Transform t)
 		{

@@ -252,12 +252,14 @@ namespace UnityEngine
 			return t;
 		}
 
+		/// <summary>As the engine searches: the object called on always, then the children that are
+		/// active themselves (all of them with includeInactive), depth first.</summary>
 		internal IEnumerable<T> ComponentsBelow<T>(bool includeInactive)
 		{
-			if (!includeInactive && !gameObject.activeInHierarchy) yield break;
 			foreach (T c in gameObject.GetComponents<T>()) yield return c;
 			foreach (Transform child in children.ToList())
-				foreach (T c in child.ComponentsBelow<T>(includeInactive)) yield return c;
+				if (includeInactive || child.gameObject.activeSelf)
+					foreach (T c in child.ComponentsBelow<T>(includeInactive)) yield return c;
 		}
 	}
 
