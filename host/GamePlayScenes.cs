@@ -47,6 +47,7 @@ namespace Host
 			Add<Camera>(cam);
 			AudioListener listener = Add<AudioListener>(cam);
 			Add<CurvedWorld_Controller>(cam);
+			Add<Monitor>(cam);
 			GamePlay gamePlay = Add<GamePlay>(cam);
 			gamePlay.minX = RoadMinX;
 			gamePlay.maxX = RoadMaxX;
@@ -81,19 +82,27 @@ namespace Host
 			Text koLabel = Label("KOLabel", null, "", 0, 0);
 			Add<UIFadeOut>(koLabel.gameObject).duration = 3;
 			gamePlay.koLabelPrefab = Prefab(koLabel.transform);
-			gamePlay.winEffect = Prefab(Obj("WinEffect").transform);
+			GameObject win = Obj("WinEffect");
+			Add<ParticleSystem>(win);
+			Add<CFX3_AutoStopLoopedEffect>(win);
+			Add<CFX3_Demo_Translate>(win);
+			gamePlay.winEffect = Prefab(win.transform);
 
 			gamePlay.instructions = Slots<Texture>(2);
 			gamePlay.targetIndicators = Slots<Texture>(5);
-			gamePlay.weapons = Slots<Sprite>(10);
+			gamePlay.weapons = new Sprite[10];
+			for (int w = 0; w < 10; w++) gamePlay.weapons[w] = Asset<Sprite>("Weapon" + (w + 1));
 			gamePlay.skyTextures = Slots<Texture>(5);
 
 			GameObject carSelector = Obj("CarSelector");
 			CarSelector selector = Add<CarSelector>(carSelector);
 			selector.carPrefabs = new Transform[Cars];
-			for (int c = 0; c < Cars; c++) selector.carPrefabs[c] = BuildPlayerCar(c + 1);
-			// The police cars are the next issue's: until then the chase uses the same cars.
-			selector.carPrefabsHP = selector.carPrefabs;
+			selector.carPrefabsHP = new Transform[Cars];
+			for (int c = 0; c < Cars; c++)
+			{
+				selector.carPrefabs[c] = BuildPlayerCar("PlayerCar", c + 1);
+				selector.carPrefabsHP[c] = BuildPlayerCar("PoliceCar", c + 1);
+			}
 			gamePlay.opponentPrefabs = new Transform[Rivals];
 			for (int r = 0; r < Rivals; r++) gamePlay.opponentPrefabs[r] = BuildRival(r);
 
@@ -102,11 +111,11 @@ namespace Host
 			Fill(gamePlay);
 		}
 
-		/// <summary>A player car: body and inner car, 3D labels on their boards, bars, effects, siren,
-		/// blades, wheels, lean animation, the camera mount and a trigger box.</summary>
-		static Transform BuildPlayerCar(int number)
+		/// <summary>A player car (or the police car of the chase): body and inner car, 3D labels on their
+		/// boards, bars, effects, siren, blades, guns, wheels, lean animation, the camera mount and a trigger box.</summary>
+		static Transform BuildPlayerCar(string name, int number)
 		{
-			GameObject car = Obj("PlayerCar" + number);
+			GameObject car = Obj(name + number);
 			BoxCollider box = Add<BoxCollider>(car);
 			box.isTrigger = true;
 			box.size = new Vector3(2, 1.5f, 4);
@@ -151,12 +160,27 @@ namespace Host
 			player.blades = blades.transform;
 			player.bladeParticleEffect = Obj("BladeSparks", blades.transform).transform;
 			player.target3dLabel = Obj("TargetLabel", car.transform, 0, 3, 0).transform;
+			VehicleTexture paint = Add<VehicleTexture>(car);
+			paint.body = player.body.GetComponent<MeshRenderer>();
+			paint.reflectionBody = Add<MeshRenderer>(Obj("Reflection", player.innerCar));
+			paint.siren = player.siren;
+			paint.blades = player.blades;
+			Fill(paint);
+			// One gun model a weapon level, all hidden until WeaponManager shows the current one.
+			WeaponManager guns = Add<WeaponManager>(Obj("Guns", player.innerCar, 0, 1.2f, 0.5f));
+			guns.weapons = new Transform[10];
+			for (int w = 0; w < 10; w++)
+			{
+				guns.weapons[w] = Obj("Gun" + (w + 1), guns.transform).transform;
+				guns.weapons[w].gameObject.SetActive(false);
+			}
+			Fill(guns);
 
 			player.coinEffectPrefab = Prefab(Obj("CoinEffect").transform);
 			player.fuelEffectPrefab = Prefab(Obj("FuelEffect").transform);
 			player.nitroEffectPrefab = Prefab(Obj("NitroPickEffect").transform);
-			player.dashEffectPrefab = Prefab(Obj("DashEffect").transform);
-			player.crashEffect = Prefab(Obj("CrashSparks").transform);
+			player.dashEffectPrefab = Prefab(Add<CFX_Demo_RandomDir>(Obj("DashEffect")).transform);
+			player.crashEffect = Prefab(Add<CFX_Demo_RandomDir>(Obj("CrashSparks")).transform);
 			player.textures = Slots<Texture>(4);
 			player.handleTextures = Slots<Texture>(4);
 			player.glovesTextures = Slots<Texture>(4);
@@ -211,6 +235,7 @@ namespace Host
 			gamePlay.targetIndicator = Img("TargetIndicator", hud, 640, 680);
 			Img("TargetFill", gamePlay.targetIndicator.transform);
 			gamePlay.currentWeapon = Img("CurrentWeapon", hud, 1180, 560);
+			gamePlay.currentWeapon.sprite = gamePlay.weapons[0];
 			gamePlay.weaponBar = Img("WeaponBar", hud, 1180, 500);
 			gamePlay.multiplierBar = Img("MultiplierBar", hud, 1180, 470);
 			gamePlay.weaponPopUpLabel = Label("WeaponPopUp", hud, "", 640, 300);
@@ -240,6 +265,8 @@ namespace Host
 
 			Text countDown = Label("CountDown", hud, "", 640, 360);
 			Add<Gradient>(countDown.gameObject);
+			Add<AkLabelUpdater>(Label("BestLabel", hud, "", 1100, 600).gameObject).number = 1;
+			Add<AkBarUpdater>(UI("ProgressBar", hud, 640, 700, 400, 10)).number = 1;
 			CountDown counter = Add<CountDown>(countDown.gameObject);
 			counter.maxValue = 3;
 			counter.interval = 0.5f;
@@ -271,7 +298,7 @@ namespace Host
 
 			GameObject black = Img("BlackBackground", hud, 640, 360, 1280, 720).gameObject;
 			GameObject pauseAlert = UI("PauseAlert", black.transform, 0, 0, 500, 300);
-			Label("PausedTitle", pauseAlert.transform, "Paused", 0, 100);
+			Add<BlinkText>(Label("PausedTitle", pauseAlert.transform, "Paused", 0, 100).gameObject);
 			ButtonResponderPause pause = Add<ButtonResponderPause>(UI("Pause", hud, 1230, 670, 60, 60));
 			pause.pauseAlert = pauseAlert.transform;
 			pause.blackBg = black.transform;
@@ -284,7 +311,7 @@ namespace Host
 
 			CrashedAlert crashed = Add<CrashedAlert>(UI("CrashedAlert", hud, 640, 360));
 			GameObject alert = Img("CrashAlert", crashed.transform, 0, 0, 600, 400).gameObject;
-			Label("CrashTitle", alert.transform, "Crashed!", 0, 120);
+			Add<UIFadeIn>(Label("CrashTitle", alert.transform, "Crashed!", 0, 120).gameObject);
 			string[] crashButtons = { "ResumeButton", "RestartButton", "LevelsButton" };
 			for (int b = 0; b < 3; b++) Add<Button>(UI(crashButtons[b], alert.transform, -200 + 200 * b, -100, 160, 80));
 			crashed.crashAlert = alert;
@@ -422,6 +449,10 @@ namespace Host
 				border.tag = "Border";
 				Add<BoxCollider>(border).size = new Vector3(2, 2, RoadBlockDepth);
 			}
+			GameObject roadside = Obj("RoadObject", road.transform, BorderX + 6, 1, 0);
+			Add<BoxCollider>(roadside);
+			Add<RoadObjectsCollider>(roadside);
+			Add<RotateContinuousBy>(Obj("Windmill", roadside.transform, 0, 3, 0));
 			return Prefab(road.transform);
 		}
 
@@ -470,9 +501,10 @@ namespace Host
 
 		static void Pickup(string tag, Transform set, float z)
 		{
-			GameObject pickup = Obj(tag, set, 0, 0.5f, z);
+			GameObject pickup = Obj(tag + "Pickup", set, 0, 0.5f, z);
 			pickup.tag = tag;
 			Add<MeshRenderer>(pickup);
+			Add<Rotate>(pickup);
 			BoxCollider box = Add<BoxCollider>(pickup);
 			box.isTrigger = true;
 		}

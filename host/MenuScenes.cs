@@ -114,6 +114,9 @@ namespace Host
 			Add<JCBridge>(Obj("JCBridge"));
 			Add<GoogleMobileAdsHandler>(Obj("GoogleMobileAdsHandler"));
 			Add<LocalGCManager>(Obj("LocalGCManager"));
+			GameObject reporter = Obj("Reporter");
+			Add<Reporter>(reporter);
+			Add<ReporterGUI>(reporter);
 			Add<Button>(Add<MoreApps_Invoke>(Label("MoreAppsButton", canvas, "More Apps", 140, 640).gameObject).gameObject);
 
 			// Kept across scenes by its own code, so it is a root of its own.

@@ -194,7 +194,7 @@ public class GUIEvents : MonoBehaviour {
 			purchaseBg.gameObject.SetActive(false);
 		}
 		
-		if(JCBridge.inAppResponse!=0)
+		if(JCBridge.inAppResponse!=0 && !JCBridge.coinPackRequest)
 		{
 			if(JCBridge.inAppResponse==-1)
 			{
@@ -441,6 +441,7 @@ public class GUIEvents : MonoBehaviour {
 	public void UnlockGameMode(int modeNum)
 	{
 		JCBridge.inAppRequest = targetMode;
+		JCBridge.coinPackRequest = false;
 		print("Unlockmode "+PlayerPrefs.GetInt("GameType"));
 		JCBridge.purchaseFlag=1;
 	}

@@ -470,8 +470,8 @@ public class GamePlay : MonoBehaviour
 		transform.rotation = Quaternion.Lerp (transform.rotation, targetRotation, Time.deltaTime * 5);
 
 		if(gameType==3 && raceStatus!=0) {manageHPType();}
-		if(gameType==4) {manageSmashAndCrash();}
-		if(gameType==5) {manageShooting();}
+		if(gameType==4 && raceStatus!=0) {manageSmashAndCrash();}
+		if(gameType==5 && raceStatus!=0) {manageShooting();}
 	}
 
 	IEnumerator hidePopUpLabel ()

@@ -12,6 +12,9 @@ public class JCBridge : MonoBehaviour
 	public enum RewardVideoStatus { NotRewarded, Rewarded }
 
 	public static int purchaseFlag, inAppRequest, inAppResponse;
+	// Coin packs and the main menu's modes share request numbers 2 to 4: true while the queued
+	// request is the shop's, so only the shop credits and reads its answer.
+	public static bool coinPackRequest;
 
 	// Who asked for a rewarded video: requestType 1 a level (requestNumber), 2 a vehicle.
 	public static int requestType, requestNumber, vehicleNum;
@@ -52,7 +55,7 @@ public class JCBridge : MonoBehaviour
 		if (request == AdsRemover.removeAdsRequest) {
 			PlayerPrefs.SetInt ("AdsRemoved", 1);
 			if (AdsRemover.agent != null) AdsRemover.agent.hideRemoveAdsButton ();
-		} else if (request >= 1 && request <= 4 && Shop.agent != null && Shop.agent.gameObject.activeInHierarchy) {
+		} else if (request >= 1 && request <= 4 && coinPackRequest && Shop.agent != null && Shop.agent.gameObject.activeInHierarchy) {
 			Shop.agent.addThisCoinPack (request);
 		}
 	}

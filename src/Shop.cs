@@ -36,8 +36,8 @@ public class Shop : MonoBehaviour
 		if (JCBridge.purchaseFlag == 0) {
 			purchaseBg.gameObject.SetActive (false);
 		}
-		// Any nonzero response closes the overlay and is consumed; only -1 is logged as a failure.
-		if (JCBridge.inAppResponse != 0) {
+		// Its own nonzero response closes the overlay and is consumed; only -1 is logged as a failure.
+		if (JCBridge.inAppResponse != 0 && JCBridge.coinPackRequest) {
 			if (JCBridge.inAppResponse == -1) {
 				print ("purchase unsuccesful...");
 			}
@@ -53,6 +53,7 @@ public class Shop : MonoBehaviour
 	public void buyThisCoinPack (int n)
 	{
 		JCBridge.inAppRequest = n;
+		JCBridge.coinPackRequest = true;
 		JCBridge.purchaseFlag = 1;
 	}
 

@@ -66,7 +66,7 @@ public class Vehicle : MonoBehaviour {
 				GamePlay.agent.knockOutLastOne();	
 			}
 			timeTaken=GamePlay.agent.gameTime;
-			if(RaceComplete.agent!=null) RaceComplete.agent.setTimeLabel(rank, timeTaken);
+			RaceComplete.agent.setTimeLabel(rank, timeTaken);
 
 		}
 

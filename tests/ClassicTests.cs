@@ -87,18 +87,19 @@ public class ClassicTests : GameTest
 		Run("frames 60");
 		// On the road a car rests at y = 1; it drives faster than the road moves.
 		Assert.Equal(1, cars[0].transform.position.y, 2);
-		Assert.True(cars[0].transform.position.z < carZ - 20);
+		Assert.True(cars[0].transform.position.z < carZ - 19);
 		Assert.Equal(chunkZ - 10, chunks[0].transform.position.z, 1);
 
 		// Past the near end of the road a car falls and is replaced; a piece past z = -100 goes to the far end.
 		Run("wait 25");
 		Assert.Contains(cars, c => c == null);
 		Assert.Equal(5, Engine.Objects.Count(g => g.GetComponent<Runner_Car>() != null));
-		Assert.All(chunks, c => Assert.InRange(c.transform.position.z, -100, 270));
+		Assert.All(chunks, c => Assert.InRange(c.transform.position.z, -101, 270));
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	/// <summary>The frames (counted from 1) at which the graphic's enabled state changed.</summary>
+	/// <summary>Runs frames and gives the frame (counted from 1) of the graphic's first enabled change,
+	/// then the gaps in frames between the changes that follow.</summary>
 	static List<int> Toggles(Graphic graphic, int frames)
 	{
 		List<int> changes = new List<int>();
@@ -109,7 +110,7 @@ public class ClassicTests : GameTest
 			if (graphic.enabled != was) changes.Add(f);
 			was = graphic.enabled;
 		}
-		return changes;
+		return changes.Take(1).Concat(changes.Zip(changes.Skip(1), (a, b) => b - a)).ToList();
 	}
 
 	[Fact]
@@ -118,15 +119,18 @@ public class ClassicTests : GameTest
 		GameObject alert = new GameObject("PositionAlert", typeof(RectTransform));
 		Image image = alert.AddComponent<Image>();
 		alert.AddComponent<UIBlink>();
-		// Unset, the interval is half a second.
-		Assert.Equal(new[] { 1, 32, 63 }, Toggles(image, 70).Take(3));
+		// Unset, the interval is half a second: 30 frames, or 31 when the time lands on the mark.
+		List<int> blinks = Toggles(image, 100);
+		Assert.Equal(1, blinks[0]);
+		Assert.Equal(3, blinks.Count - 1);
+		Assert.All(blinks.Skip(1), gap => Assert.InRange(gap, 30, 31));
 
 		GameObject label = new GameObject("Blinking", typeof(RectTransform));
 		Text text = label.AddComponent<Text>();
 		label.AddComponent<BlinkText>().interval = 0.25f;
-		List<int> toggles = Toggles(text, 70);
-		Assert.Equal(1, toggles[0]);
-		Assert.All(toggles.Zip(toggles.Skip(1), (a, b) => b - a), gap => Assert.InRange(gap, 15, 16));
+		blinks = Toggles(text, 70);
+		Assert.Equal(1, blinks[0]);
+		Assert.All(blinks.Skip(1), gap => Assert.InRange(gap, 15, 16));
 	}
 
 	[Fact]

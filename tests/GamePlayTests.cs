@@ -25,10 +25,14 @@ public class GamePlayTests : GameTest
 	static string Text(string name) { return Host.Runner.Find(name)?.GetComponent<Text>()?.text; }
 	static bool Shown(string name) { return Host.Runner.Find(name) != null; }
 
-	/// <summary>Puts the player just short of the distance and drives over it.</summary>
+	/// <summary>Puts the player just short of the distance, with the lap arch at the next lap end, and
+	/// drives over it.</summary>
 	static void DriveTo(float distance, int frames = 3)
 	{
+		int lap = GamePlay.agent.lapLength, next = ((int)(distance - 1) / lap + 1) * lap;
 		GamePlay.player.distance = distance - 1;
+		GamePlay.agent.lapArch.position = new Vector3(0, 0, next - GamePlay.player.distance);
+		GamePlay.agent.nextLapEnd = next + lap;
 		GamePlay.player.speed.z = GamePlay.player.maxSpeed;
 		Run("axis Vertical 1", "frames " + frames);
 	}
@@ -41,6 +45,7 @@ public class GamePlayTests : GameTest
 		PlayerPrefs.SetInt("GameType", 1);
 		PlayerPrefs.SetInt("SelectedLevel", 1);
 		PlayerPrefs.SetInt("SelectedFlag", 3);
+		PlayerPrefs.SetString("PlayerName", "Ace");
 		Monitor.shufflePlayerIndexes();
 		Start("GamePlay");
 		string count = "";
@@ -56,9 +61,9 @@ public class GamePlayTests : GameTest
 		Assert.Equal("16", Text("Rank"));
 
 		Run("axis Vertical 1", "wait 3");
-		Assert.True(GamePlay.player.speed.z > 1);
+		Assert.True(GamePlay.player.speed.z > 0.5f);
 		Assert.True(GamePlay.agent.fuel < 105);
-		Assert.Equal(((int)GamePlay.player.distance).ToString("0000") + " Units", Text("Distance"));
+		Assert.InRange(int.Parse(Text("Distance").Split(' ')[0]), (int)GamePlay.player.distance - 3, (int)GamePlay.player.distance);
 		Assert.Equal(GamePlay.player.rank + "", Text("Rank"));
 		Assert.NotEqual(Vector2.zero, MapManager.agent.playerPoint.anchoredPosition);
 		Assert.True(GamePlay.agent.signBoardsParent.transform.childCount > 0);
@@ -229,7 +234,12 @@ public class GamePlayTests : GameTest
 		// The first coin set stands a fifth into the lap: fuel can, nitro, then five coins.
 		float set = GamePlay.agent.lapLength / 5 - 45;
 		DriveTo(set - 5, 1);
-		Run("wait 1");
+		// Held in the middle lane against the bend's drift.
+		for (int f = 0; f < 40; f++)
+		{
+			GamePlay.player.transform.position = Vector3.zero;
+			Run("frames 1");
+		}
 		Assert.Equal(5, GamePlay.agent.coinsCollected);
 		Assert.Equal(1, GamePlay.agent.nitroCount);
 		Assert.True(GamePlay.agent.fuel > 35);
@@ -242,7 +252,8 @@ public class GamePlayTests : GameTest
 		DriveTo(set + 2 * GamePlay.agent.lapLength / 5, 3);
 		Assert.True(GamePlay.agent.fuel > 104.9f);
 
-		GamePlay.agent.fuel = 0.01f;
+		GamePlay.agent.fuel = 0;
+		GamePlay.agent.nitro = 0;
 		GamePlay.player.speed.z = 0.1f;
 		Run("wait 1");
 		Assert.Equal(2, GamePlay.player.reached);

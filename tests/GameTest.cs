@@ -12,6 +12,7 @@ public abstract class GameTest : IDisposable
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
 		Debug.quiet = true;
+		UnityEngine.Random.InitState(1);
 	}
 
 	/// <summary>Starts the host at a scene, as `dotnet run --project host -- SCENE` does.</summary>
