@@ -112,9 +112,9 @@ namespace Host
 			foreach (GameObject g in Engine.Objects.Where(g => g.activeInHierarchy).ToList())
 			{
 				Text label = g.GetComponent<Text>();
-				if (label != null && label.enabled && label.text.Length > 0) text.Append(g.name + ": " + label.text.Replace("\n", "\\n") + "\n");
+				if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) text.Append(g.name + ": " + label.text.Replace("\n", "\\n") + "\n");
 				TextMesh mesh = g.GetComponent<TextMesh>();
-				if (mesh != null && mesh.text.Length > 0) text.Append(g.name + ": " + mesh.text.Replace("\n", "\\n") + "\n");
+				if (mesh != null && !string.IsNullOrEmpty(mesh.text)) text.Append(g.name + ": " + mesh.text.Replace("\n", "\\n") + "\n");
 			}
 			foreach (Exception e in Engine.Exceptions) text.Append("Exception: " + e.GetType().Name + ": " + e.Message + " at " + (e.StackTrace ?? "").Split('\n').FirstOrDefault()?.Trim() + "\n");
 			Engine.Exceptions.Clear();

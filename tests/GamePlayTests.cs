@@ -266,7 +266,7 @@ public class GamePlayTests : GameTest
 	[Fact]
 	public void ASlowerOrLowerFinishKeepsTheBestRankAndTime()
 	{
-		PlayerPrefs.SetFloat("BestTime_1", 0.05f);
+		PlayerPrefs.SetFloat("BestTime_1", 0.01f);
 		PlayerPrefs.SetInt("LevelRank_2", 0);
 		StartRace(1);
 		PlayerPrefs.SetInt("LevelRank_1", 1);
@@ -280,7 +280,7 @@ public class GamePlayTests : GameTest
 		Assert.Equal("You Won!", Text("Header"));
 		Assert.Equal(1, PlayerPrefs.GetInt("LevelRank_1"));
 		Assert.Equal(0, PlayerPrefs.GetInt("FreshLevelUnlocked"));
-		Assert.Equal(0.05f, PlayerPrefs.GetFloat("BestTime_1"));
-		Assert.Equal("Best Time- 00:00:05", Text("BestTime"));
+		Assert.Equal(0.01f, PlayerPrefs.GetFloat("BestTime_1"));
+		Assert.Equal("Best Time- 00:00:01", Text("BestTime"));
 	}
 }

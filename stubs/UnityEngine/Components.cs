@@ -78,7 +78,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		static readonly List<(Collider, Collider)> touching = new List<(Collider, Collider)>();
 
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
@@ -91,7 +91,7 @@ namespace UnityEngine
 			Collider.all.RemoveAll(c => c.destroyed);
 			List<Collider> live = Collider.all.Where(c => c.Live).ToList();
 			List<Bounds> boxes = live.Select(c => c.bounds).ToList();
-			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			List<(Collider, Collider)> now = new List<(Collider, Collider)>();
 			for (int i = 0; i < live.Count; i++)
 				for (int j = i + 1; j < live.Count; j++)
 					if ((live[i].isTrigger || live[j].isTrigger) && live[i].gameObject != live[j].gameObject && boxes[i].Intersects(boxes[j]))

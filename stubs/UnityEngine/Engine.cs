@@ -79,6 +79,7 @@ namespace UnityEngine
 			pendingLoads.Clear();
 			Exceptions.Clear();
 			Time.timeScale = 1;
+			Input.Reset();
 		}
 
 		/// <summary>Runs one frame of 1/60 s.</summary>

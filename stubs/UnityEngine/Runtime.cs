@@ -54,6 +54,7 @@ namespace UnityEngine
 		public static void SetButton(string button, bool down) { (down ? buttonsDown : buttonsUp).Add(button); }
 		public static void SetMouseButton(bool down) { if (down) mouseDown = true; else mouseUp = true; }
 		internal static void EndFrame() { buttonsDown.Clear(); buttonsUp.Clear(); mouseDown = mouseUp = false; }
+		internal static void Reset() { EndFrame(); axes.Clear(); touches.Clear(); mousePosition = acceleration = Vector3.zero; }
 	}
 
 	public static class Screen
