@@ -147,7 +147,6 @@ namespace UnityEngine
 	}
 
 	public class Texture : Object { }
-	public class Texture2D : Texture { }
 	public class Sprite : Object { }
 
 	public class Material : Object
@@ -221,12 +220,6 @@ namespace UnityEngine
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationState this[string name] { get { return states.TryGetValue(name, out AnimationState s) ? s : null; } }
 		public void AddClip(AnimationClip clip, string name) { states[name] = new AnimationState { name = name }; }
-		public bool Play(string name)
-		{
-			if (!states.ContainsKey(name)) return false;
-			states[name].enabled = true;
-			return true;
-		}
 	}
 
 	public class AudioClip : Object { }
@@ -255,9 +248,9 @@ namespace UnityEngine
 
 	public class TextMesh : Component
 	{
+		public TextAnchor anchor;
 		public string text = "";
 		public Color color = Color.white;
-		public TextAnchor anchor;
 		public int fontSize;
 	}
 }

@@ -114,7 +114,7 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Runnable()
 		{
-			return behaviours.Where(mb => !mb.destroyed && mb.awoken && Runs(mb)).ToList();
+			return behaviours.Where(mb => mb.awoken && Runs(mb)).ToList();
 		}
 
 		/// <summary>Checked again at each call: a script disabled or deactivated earlier in the same loop is skipped, as in the engine.</summary>
@@ -257,7 +257,6 @@ namespace UnityEngine
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
 		{
 			Coroutine c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
-			c.stack.Push(routine);
 			coroutines.Add(c);
 			Advance(c);
 			return c;
@@ -265,26 +264,11 @@ namespace UnityEngine
 
 		static void Advance(Coroutine c)
 		{
-			while (!c.done)
-			{
-				IEnumerator top = c.stack.Peek();
-				bool more;
-				try { more = top.MoveNext(); }
-				catch (Exception e) { Debug.LogException(e); c.done = true; break; }
-				if (!more)
-				{
-					c.stack.Pop();
-					if (c.stack.Count == 0) c.done = true;
-					continue;
-				}
-				object y = top.Current;
-				if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
-				c.resumeFrame = frameCount + 1;
-				c.resumeAt = y is WaitForSeconds w ? Time.time + w.seconds : 0;
-				c.waitingFor = y as Coroutine;
-				break;
-			}
-			if (c.done) coroutines.Remove(c);
+			try { c.done |= !c.routine.MoveNext(); }
+			catch (Exception e) { Debug.LogException(e); c.done = true; }
+			if (c.done) { coroutines.Remove(c); return; }
+			c.resumeFrame = frameCount + 1;
+			c.resumeAt = c.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
 		}
 
 		static void RunCoroutines()
@@ -293,7 +277,6 @@ namespace UnityEngine
 			{
 				if (c.done || !c.owner || !c.owner.gameObject.activeInHierarchy) { coroutines.Remove(c); continue; }
 				if (frameCount < c.resumeFrame || Time.time < c.resumeAt) continue;
-				if (c.waitingFor != null && !c.waitingFor.done) continue;
 				Advance(c);
 			}
 		}
@@ -378,7 +361,6 @@ namespace UnityEngine
 				return copy;
 			}
 			if (v is Array va) return va.Clone();
-			if (v is AnimationState) return v;
 			if (v is IList list && v.GetType().IsGenericType)
 			{
 				IList copy = (IList)Activator.CreateInstance(v.GetType());

@@ -93,7 +93,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { values[key] = value; dirty = true; }
 		public static void SetFloat(string key, float value) { values[key] = value; dirty = true; }
 		public static void SetString(string key, string value) { values[key] = value; dirty = true; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); dirty = true; }
 		public static IEnumerable<string> Keys { get { return values.Keys.OrderBy(k => k, StringComparer.Ordinal); } }
 
@@ -128,7 +127,6 @@ namespace UnityEngine
 	{
 		public static bool quiet;
 		public static void Log(object message) { if (!quiet) Console.WriteLine(message); }
-		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void LogException(Exception e)
 		{
 			Engine.Exceptions.Add(e);

@@ -82,31 +82,25 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class MaskableGraphic : Graphic { }
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		string content = "";
 		public int fontSize = 14;
-		public TextAnchor alignment;
 		public string text { get { return content; } set { content = value; SetVerticesDirty(); } }
 	}
 
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		public Sprite sprite;
 		public float fillAmount = 1;
 	}
 
-	public class RawImage : MaskableGraphic
+	public class RawImage : Graphic
 	{
 		public Texture texture;
 	}
 
-	public class Selectable : UIBehaviour
-	{
-		public bool interactable = true;
-	}
+	public class Selectable : UIBehaviour { }
 
 	public class Button : Selectable { }
 
