@@ -22,8 +22,6 @@ public class GamePlayTests : GameTest
 		Run("wait 4.1");
 	}
 
-	static string Text(string name) { return Host.Runner.Find(name)?.GetComponent<Text>()?.text; }
-	static bool Shown(string name) { return Host.Runner.Find(name) != null; }
 
 	/// <summary>Puts the player just short of the distance, with the lap arch at the next lap end, and
 	/// drives over it.</summary>

@@ -28,5 +28,9 @@ public abstract class GameTest : IDisposable
 		return output;
 	}
 
-	public void Dispose() { Engine.Reset(); }
+	/// <summary>The text of the active label of that name, or null.</summary>
+	protected static string Text(string name) { return Host.Runner.Find(name)?.GetComponent<UnityEngine.UI.Text>()?.text; }
+	protected static bool Shown(string name) { return Host.Runner.Find(name) != null; }
+
+		public void Dispose() { Engine.Reset(); }
 }

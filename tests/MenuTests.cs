@@ -19,7 +19,6 @@ public class MenuTests : GameTest
 		return go.GetComponent<T>();
 	}
 
-	static bool Shown(string name) { return Host.Runner.Find(name) != null; }
 
 	/// <summary>Runs the commands and names the scene they loaded; a scene without a builder
 	/// counts as loaded when the game asked for it.</summary>

@@ -23,8 +23,6 @@ public class ModesTests : GameTest
 		Run("wait " + seconds);
 	}
 
-	static string Text(string name) { return Host.Runner.Find(name)?.GetComponent<Text>()?.text; }
-	static bool Shown(string name) { return Host.Runner.Find(name) != null; }
 	static Opponent Rival(int child) { return GamePlay.agent.opponentsParent.transform.GetChild(child).GetComponent<Opponent>(); }
 
 	/// <summary>Holds a rival at a side offset from the player and a lead along the road, frame by frame.</summary>

@@ -25,8 +25,6 @@ public class ShopAdsTests : GameTest, IDisposable
 		base.Dispose();
 	}
 
-	static string Text(string name) { return Host.Runner.Find(name)?.GetComponent<Text>()?.text; }
-	static bool Shown(string name) { return Host.Runner.Find(name) != null; }
 
 	/// <summary>Runs the commands and returns what the game logged meanwhile.</summary>
 	static string Logged(params string[] commands) { return Logged(() => Run(commands)); }
