@@ -68,12 +68,15 @@ namespace Host
 			Add<SignBoard>(sign);
 			gamePlay.signBoardPrefab = Prefab(sign.transform);
 
+			// The cars' trigger code turns the gate's first child green, and Checkpoint re-arms its children's
+			// colliders for the next lap, so the tagged trigger is a child gate holding the board.
 			GameObject checkpoint = Obj("Checkpoint");
-			checkpoint.tag = "Checkpoint";
-			BoxCollider gate = Add<BoxCollider>(checkpoint);
+			GameObject gateObject = Obj("Gate", checkpoint.transform);
+			gateObject.tag = "Checkpoint";
+			BoxCollider gate = Add<BoxCollider>(gateObject);
 			gate.isTrigger = true;
 			gate.size = new Vector3(2 * BorderX, 5, 2);
-			GameObject board = Obj("Board", checkpoint.transform, 0, 3, 0);
+			GameObject board = Obj("Board", gateObject.transform, 0, 3, 0);
 			Checkpoint checkpointScript = Add<Checkpoint>(checkpoint);
 			checkpointScript.checkpointBoard = Add<MeshRenderer>(board);
 			Track(checkpointScript);

@@ -132,11 +132,13 @@ public class MapManager : MonoBehaviour
             }
         }
         // A bend spans four waypoints and wraps past the end. With 10 waypoints, a start of 9
-        // gives an end of 12 - 10 = 2.
+        // gives an end of 12 - 10 = 2 on the next lap.
         int bendEndIndex = bendStartIndex + 3;
+        int bendEndLap = dummyLap;
         if(bendEndIndex >= waypointsParent.childCount)
         {
             bendEndIndex -= waypointsParent.childCount;
+            bendEndLap++;
         }
         bendStartPoint = waypointsParent.GetChild(bendStartIndex) as RectTransform;
         bendEndPoint = waypointsParent.GetChild(bendEndIndex) as RectTransform;
@@ -209,7 +211,7 @@ public class MapManager : MonoBehaviour
         // Map length is scaled to race distance, plus the laps already done. With a path of 500 of
         // 2000, lapLength 4000 and dummyLap 2, this is 0.25 * 4000 + 4000 = 5000.
         GamePlay.agent.bendStartDistance = (totalBendStartDistance/totalDistance) * GamePlay.agent.lapLength + (GamePlay.agent.lapLength * (dummyLap - 1));
-        GamePlay.agent.bendEndDistance = (totalBendEndDistance/totalDistance) * GamePlay.agent.lapLength + (GamePlay.agent.lapLength * (dummyLap - 1));
+        GamePlay.agent.bendEndDistance = (totalBendEndDistance/totalDistance) * GamePlay.agent.lapLength + (GamePlay.agent.lapLength * (bendEndLap - 1));
         GamePlay.agent.setBend();
     }
     /// <summary>

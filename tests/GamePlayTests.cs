@@ -67,6 +67,11 @@ public class GamePlayTests : GameTest
 		Assert.True(GamePlay.agent.signBoardsParent.transform.childCount > 0);
 		Assert.Contains("Ace", Enumerable.Range(1, 6).Select(r => Text("PalletName" + r)));
 		Assert.Empty(Engine.Exceptions);
+
+		// The third bend starts on the last waypoints and ends past the lap seam, on the next lap.
+		MapManager.agent.loadNextBend();
+		MapManager.agent.loadNextBend();
+		Assert.True(GamePlay.agent.bendEndDistance > GamePlay.agent.bendStartDistance);
 	}
 
 	[Fact]
@@ -178,10 +183,16 @@ public class GamePlayTests : GameTest
 		Assert.Equal("opponent 15 knocked-out", Engine.Objects.Last(g => g.name == "KOLabel(Clone)").GetComponent<Text>().text);
 		Assert.Equal(14, GamePlay.agent.opponentsParent.transform.childCount);
 
-		foreach (Opponent rival in GamePlay.agent.opponentsParent.GetComponentsInChildren<Opponent>()) rival.distance = lap;
-		DriveTo(lap / 2 - 45, 4);
-		Assert.Equal(1, GamePlay.player.isKnockedOut);
+		// Passed by 200, the gate is armed again for lap 2.
+		DriveTo(lap / 4 + 300, 4);
+		DriveTo(lap + lap / 4 - 45, 4);
 		Assert.Equal(13, GamePlay.agent.totalOpponents);
+		Assert.Equal("/14", Text("Racers"));
+
+		foreach (Opponent rival in GamePlay.agent.opponentsParent.GetComponentsInChildren<Opponent>()) rival.distance = 2 * lap;
+		DriveTo(lap + lap / 2 - 45, 4);
+		Assert.Equal(1, GamePlay.player.isKnockedOut);
+		Assert.Equal(12, GamePlay.agent.totalOpponents);
 		Assert.Equal("knocked-out", Engine.Objects.Last(g => g.name == "KOLabel(Clone)").GetComponent<Text>().text);
 		GamePlay.player.speed.z = 0.1f;
 		Run("wait 1");
