@@ -42,6 +42,8 @@ namespace Host
 		{
 			// The ad handler comes from MainMenu and is kept; a race started here makes its own.
 			if (GoogleMobileAdsHandler.instance == null) Add<GoogleMobileAdsHandler>(Obj("GoogleMobileAdsHandler"));
+			// Not kept across loads, so the scene holds its own for the chase and shooting reports.
+			Add<LocalGCManager>(Obj("LocalGCManager"));
 			GameObject cam = Obj("Main Camera", null, 0, 4, -8);
 			cam.tag = "MainCamera";
 			Add<Camera>(cam);

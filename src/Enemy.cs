@@ -15,8 +15,9 @@ public class Enemy : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// While firing, the car carrying the pointer loses strength faster at each weapon level.
-		if(Monitor.shouldFire && GamePlay.agent.gameType == 5 && transform.GetComponent<Opponent>().pointer.gameObject.activeSelf) {
+		// While firing in a running race, the car carrying the pointer loses strength faster at
+		// each weapon level.
+		if(Monitor.shouldFire && GamePlay.agent.gameType == 5 && GamePlay.agent.raceStatus == 1 && transform.GetComponent<Opponent>().pointer.gameObject.activeSelf) {
 			currStrength -= (Monitor.currentPower + 1) * 60 * Time.deltaTime;
 		}
 		if(currStrength <= 0) {

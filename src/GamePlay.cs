@@ -361,6 +361,7 @@ public class GamePlay : MonoBehaviour
 		if(AdsRemover.agent != null) {AdsRemover.agent.hideRemoveAdsButton ();}
 		StartCoroutine(delayedCall());
 		Monitor.currentPower = 0;
+		Monitor.shouldFire = false;
 		weaponBar.fillAmount = (Monitor.currentPower+1)/10.0f;
 	}
 	private Transform road_111,road_222,road_333;

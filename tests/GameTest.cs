@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +32,20 @@ public abstract class GameTest : IDisposable
 	/// <summary>The text of the active label of that name, or null.</summary>
 	protected static string Text(string name) { return Host.Runner.Find(name)?.GetComponent<UnityEngine.UI.Text>()?.text; }
 	protected static bool Shown(string name) { return Host.Runner.Find(name) != null; }
+
+	/// <summary>Runs the commands and returns what the game logged meanwhile.</summary>
+	protected static string Logged(params string[] commands) { return Logged(() => Run(commands)); }
+
+	protected static string Logged(Action act)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		Debug.quiet = false;
+		try { act(); }
+		finally { Console.SetOut(console); Debug.quiet = true; }
+		return log.ToString();
+	}
 
 		public void Dispose() { Engine.Reset(); }
 }

@@ -14,10 +14,9 @@ public class ModesTests : GameTest
 		PlayerPrefs.SetString("PlayerName", "Ace");
 		PlayerPrefs.SetInt("SelectedFlag", 3);
 		Monitor.shufflePlayerIndexes();
-		// Input and the fire flag live on across tests: a fresh start has no key held.
+		// Input lives on across tests: a fresh start has no key held.
 		Input.SetAxis("Vertical", 0);
 		Input.SetAxis("Horizontal", 0);
-		Monitor.shouldFire = false;
 		Start("GamePlay", classic);
 		if (!Engine.sceneOrder.Contains("LevelSelection")) Engine.RegisterScene("LevelSelection", () => { });
 		Run("wait " + seconds);
@@ -88,7 +87,8 @@ public class ModesTests : GameTest
 		Assert.False(target.pointer.gameObject.activeSelf);
 		Run("wait 2.1");
 		Assert.Equal("All Takedowns Complete", Text("LapPopUp"));
-		Run("wait 3.2");
+		// The chase total goes to the leaderboard, which refuses it: nobody is signed in.
+		Assert.Contains("Failed: User not authenticated!", Logged("wait 3.2"));
 		Assert.Equal("You Won!", Text("Header"));
 		Assert.Equal(5, PlayerPrefs.GetInt("TotalChasedByPolice"));
 		Assert.Equal(1, PlayerPrefs.GetInt("HPLevelRank3"));
@@ -138,8 +138,9 @@ public class ModesTests : GameTest
 		Assert.True(next.transform.position.z > 0);
 		Assert.Equal("1", Text("Score"));
 
-		// The border stops the car dead: knocked out, the run ends at once.
-		Run("release", "axis Horizontal -1", "wait 1");
+		// The border stops the car dead with fire held: knocked out, the run ends at once, and the
+		// new best goes to the leaderboard, which refuses it.
+		Assert.Contains("Failed: User not authenticated!", Logged("axis Horizontal -1", "wait 1"));
 		Assert.Equal(1, GamePlay.player.isKnockedOut);
 		Assert.Equal("Crashed", GamePlay.agent.lapPopUpLabel.text);
 		Assert.Equal(-5, GamePlay.player.reached);
@@ -148,6 +149,14 @@ public class ModesTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("ShootingBestScore"));
 		Assert.False(Shown("CongratsAlert"));
 		Assert.Empty(Engine.Exceptions);
+		Run("wait 2");
+		Assert.Equal(1, GamePlay.agent.shootingScore);
+
+		// The next run fires only when fire is pressed again.
+		Run("call RaceComplete.Restart", "axis Horizontal 0", "wait 5.1");
+		for (int c = 0; c < 3; c++) Rival(c).distance = Rival(c).currDistance = GamePlay.player.distance + 60 + 90 * c;
+		Run("wait 2");
+		Assert.Equal(0, GamePlay.agent.shootingScore);
 	}
 
 	[Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -25,20 +24,6 @@ public class ShopAdsTests : GameTest, IDisposable
 		base.Dispose();
 	}
 
-
-	/// <summary>Runs the commands and returns what the game logged meanwhile.</summary>
-	static string Logged(params string[] commands) { return Logged(() => Run(commands)); }
-
-	static string Logged(Action act)
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		Debug.quiet = false;
-		try { act(); }
-		finally { Console.SetOut(console); Debug.quiet = true; }
-		return log.ToString();
-	}
 
 	static void Menu()
 	{
@@ -210,10 +195,9 @@ public class ShopAdsTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void LeaderboardsAreUnavailableScoresUnreportedAndMoreAppsOpensItsAddress()
+	public void LeaderboardsAreUnavailableAndMoreAppsOpensItsAddress()
 	{
 		Menu();
-		LocalGCManager.agent.ReportScore(25, LocalGCManager.LEADERBOARD_ID_SHOOTING);
 		string log = Logged("call GUIEvents.LaunchLeaderboards", "call MoreApps_Invoke.OpenMoreAppsURL");
 		Assert.False(LocalGCManager.IsAuthenticated);
 		Assert.Contains("Social: the leaderboard is unavailable", log);
