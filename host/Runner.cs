@@ -12,10 +12,15 @@ namespace Host
 	public static class Runner
 	{
 		public static bool classic;
+		static bool held;
+
+		/// <summary>The store's and the ad's callbacks, which JCBridge calls on a paid purchase or a watched video.</summary>
+		static readonly string[] callbacks = { "Shop.addThisCoinPack", "ButtonResponderLevel.OnRewaredAdUnlockLevel" };
 
 		public static string Start(string scene, string prefsFile, bool classicScreens)
 		{
 			classic = classicScreens;
+			held = false;
 			if (prefsFile != null) PlayerPrefs.UseFile(prefsFile);
 			Scenes.Register();
 			Engine.LoadScene(scene);
@@ -46,6 +51,7 @@ namespace Host
 				case "tap": return Tap(rest, true);
 				case "hold": return Tap(rest, false);
 				case "release":
+					held = false;
 					Input.SetButton("Fire1", false);
 					Input.SetMouseButton(false);
 					Frames(1);
@@ -75,14 +81,19 @@ namespace Host
 			}
 		}
 
-		/// <summary>Presses the mouse over the centre of a UI object and, for a tap, releases it a few frames later.</summary>
+		/// <summary>Presses the mouse over the centre of a UI object and, for a tap, releases it a few frames later.
+		/// A hold while the mouse is held moves it there without a new press, so holds make a drag.</summary>
 		static string Tap(string name, bool release)
 		{
 			GameObject target = Find(name);
 			if (target == null) return "No active object " + name;
 			Input.mousePosition = target.transform.position;
-			Input.SetButton("Fire1", true);
-			Input.SetMouseButton(true);
+			if (release || !held)
+			{
+				Input.SetButton("Fire1", true);
+				Input.SetMouseButton(true);
+			}
+			held = !release;
 			Frames(3);
 			if (release) return Execute("release");
 			return "";
@@ -96,6 +107,7 @@ namespace Host
 			MonoBehaviour component = Engine.Objects.Where(g => g.activeInHierarchy)
 				.SelectMany(g => g.GetComponents<MonoBehaviour>())
 				.LastOrDefault(c => c.GetType().Name == typeName && c.enabled);
+			if (callbacks.Contains(target)) return target + " is a store or ad callback, not a button";
 			if (component == null) return "No active " + typeName;
 			MethodInfo m = component.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
 			if (m == null) return "No method " + target;

@@ -46,19 +46,10 @@ public class ClassicTests : GameTest
 		Assert.Equal("theme4", LevelsManager.agent.theme.texture.name);
 		Assert.False(LevelsManager.agent.themeLock.gameObject.activeSelf);
 
-		// A drag of 400 pixels to the left, held still before release, snaps to level 5.
-		Input.mousePosition = new Vector3(640, 360, 0);
-		Input.SetButton("Fire1", true);
-		Input.SetMouseButton(true);
-		Host.Runner.Frames(1);
-		for (int i = 1; i <= 4; i++)
-		{
-			Input.mousePosition = new Vector3(640 - 100 * i, 360, 0);
-			Host.Runner.Frames(1);
-		}
-		Run("frames 1", "release", "wait 1");
-		Assert.Equal(-2400, strip.anchoredPosition.x, 1);
-		Assert.Equal("theme5", LevelsManager.agent.theme.texture.name);
+		// A drag from the last level's button to the centre brings the last level to the centre.
+		Run("hold LevelButton(Clone)", "hold Theme", "release", "wait 1");
+		Assert.Equal(-17400, strip.anchoredPosition.x, 1);
+		Assert.Equal("theme30", LevelsManager.agent.theme.texture.name);
 		Assert.True(LevelsManager.agent.themeLock.gameObject.activeSelf);
 
 		Run("tap Theme");

@@ -62,6 +62,9 @@ public class ShopAdsTests : GameTest, IDisposable
 		Assert.False(Shown("PurchaseBg"));
 		Assert.Equal(70, PlayerPrefs.GetInt("TotalCoins"));
 		Assert.Equal("70", Text("TotalCoins"));
+		// The store's callback is no button: the host refuses it.
+		Assert.Contains("callback", Run("call Shop.addThisCoinPack 4"));
+		Assert.Equal(70, PlayerPrefs.GetInt("TotalCoins"));
 	}
 
 	[Fact]
