@@ -102,12 +102,12 @@ namespace Host
 		/// <summary>What a UI Button's onClick does: the public method on the active component of that type.</summary>
 		static string Call(string target, string value)
 		{
+			if (callbacks.Contains(target)) return target + " is a store or ad callback, not a button";
 			int dot = target.LastIndexOf('.');
 			string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
 			MonoBehaviour component = Engine.Objects.Where(g => g.activeInHierarchy)
 				.SelectMany(g => g.GetComponents<MonoBehaviour>())
 				.LastOrDefault(c => c.GetType().Name == typeName && c.enabled);
-			if (callbacks.Contains(target)) return target + " is a store or ad callback, not a button";
 			if (component == null) return "No active " + typeName;
 			MethodInfo m = component.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
 			if (m == null) return "No method " + target;

@@ -10,15 +10,9 @@ public class GamePlayTests : GameTest
 	/// <summary>The preferences the menus leave for a race, then the scene, up to the end of the countdown.</summary>
 	static void StartRace(int gameType, int level = 1, bool classic = false)
 	{
-		PlayerPrefs.SetInt("GameType", gameType);
-		PlayerPrefs.SetInt("SelectedLevel", level);
-		PlayerPrefs.SetString("PlayerName", "Ace");
-		PlayerPrefs.SetInt("SelectedFlag", 3);
 		PlayerPrefs.SetInt("LevelRank_" + level, 0);
 		PlayerPrefs.SetInt("LevelRank_" + (level + 1), -1);
-		Monitor.shufflePlayerIndexes();
-		Start("GamePlay", classic);
-		if (!Engine.sceneOrder.Contains("LevelSelection")) Engine.RegisterScene("LevelSelection", () => { });
+		StartGamePlay(gameType, level, classic);
 		Run("wait 4.1");
 	}
 
@@ -40,12 +34,7 @@ public class GamePlayTests : GameTest
 	[Fact]
 	public void RallyCountsDownThenDrivesWithTheHud()
 	{
-		PlayerPrefs.SetInt("GameType", 1);
-		PlayerPrefs.SetInt("SelectedLevel", 1);
-		PlayerPrefs.SetInt("SelectedFlag", 3);
-		PlayerPrefs.SetString("PlayerName", "Ace");
-		Monitor.shufflePlayerIndexes();
-		Start("GamePlay");
+		StartGamePlay(1, 1);
 		string count = "";
 		for (int f = 0; f < 250; f++)
 		{

@@ -22,6 +22,17 @@ public abstract class GameTest : IDisposable
 		Host.Runner.Start(scene, null, classic);
 	}
 
+	/// <summary>The preferences the menus leave for a race (player Ace, flag 3), then the GamePlay scene.</summary>
+	protected static void StartGamePlay(int gameType, int level, bool classic = false)
+	{
+		PlayerPrefs.SetInt("GameType", gameType);
+		PlayerPrefs.SetInt("SelectedLevel", level);
+		PlayerPrefs.SetString("PlayerName", "Ace");
+		PlayerPrefs.SetInt("SelectedFlag", 3);
+		Monitor.shufflePlayerIndexes();
+		Start("GamePlay", classic);
+	}
+
 	protected static string Run(params string[] commands)
 	{
 		string output = "";

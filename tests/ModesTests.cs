@@ -9,16 +9,7 @@ public class ModesTests : GameTest
 {
 	static void StartMode(int gameType, int level, float seconds, bool classic = false)
 	{
-		PlayerPrefs.SetInt("GameType", gameType);
-		PlayerPrefs.SetInt("SelectedLevel", level);
-		PlayerPrefs.SetString("PlayerName", "Ace");
-		PlayerPrefs.SetInt("SelectedFlag", 3);
-		Monitor.shufflePlayerIndexes();
-		// Input lives on across tests: a fresh start has no key held.
-		Input.SetAxis("Vertical", 0);
-		Input.SetAxis("Horizontal", 0);
-		Start("GamePlay", classic);
-		if (!Engine.sceneOrder.Contains("LevelSelection")) Engine.RegisterScene("LevelSelection", () => { });
+		StartGamePlay(gameType, level, classic);
 		Run("wait " + seconds);
 	}
 
