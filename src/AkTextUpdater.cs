@@ -221,7 +221,7 @@ public class AkTextUpdater : MonoBehaviour {
 	}
 
 	IEnumerator addScore(int scr){
-		textComponent.text=textComponent.text+"+"+scr;
+		textComponent.text=""+(GamePlay.agent.shootingScore-scr)+"+"+scr;
 		yield return new WaitForSeconds(0.5f);
 		textComponent.text=""+GamePlay.agent.shootingScore;
 	}

@@ -76,9 +76,9 @@ public class ButtonListener : MonoBehaviour
         }
 
 
-        // The one held texture serves enter, down and hold; without it the texture does not change
-        // while pressed.
-        if (heldTexture != null)
+        // The one held texture serves enter, down and hold on the RawImage; without either the
+        // texture does not change while pressed.
+        if (heldTexture != null && rawImageComponent != null)
         {
             buttonEnter = heldTexture;
             buttonDown = heldTexture;

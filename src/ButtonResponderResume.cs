@@ -32,6 +32,7 @@ public class ButtonResponderResume : ButtonListener {
 		}else{
 			blackBg.gameObject.active = false;
 			GamePlay.agent.isPaused = 0;
+			iTween.Resume();
 			if(AdsRemover.agent != null) AdsRemover.agent.hideRemoveAdsButton();
 		}
 	}

@@ -736,9 +736,10 @@ public class GamePlay : MonoBehaviour
 
     IEnumerator SetMultipierBar()
     {
-        // Every third kill completes the bar. It is shown full for 0.7 seconds and then cleared.
+        // Every third kill completes the bar. It is shown full for 0.7 seconds and then cleared; a
+        // miss, which resets the series to 0, clears it at once.
         float fa = (float)(seriesDestroyedCount % 3)/ 3.0f;
-        if (fa == 0) { multiplierBar.fillAmount = 1; yield return new  WaitForSeconds(0.7f); multiplierBar.fillAmount = 0; }
+        if (fa == 0 && seriesDestroyedCount > 0) { multiplierBar.fillAmount = 1; yield return new  WaitForSeconds(0.7f); multiplierBar.fillAmount = 0; }
         else { multiplierBar.fillAmount = fa; } 
 
         weaponBar.fillAmount = (Monitor.currentPower+1)/10.0f;
@@ -918,7 +919,7 @@ public class GamePlay : MonoBehaviour
 				Opponent oppScript2 = opponentsParent.transform.GetChild(j).GetComponent<Opponent> ();
 				if(oppScript2.distance>oppScript.distance) {oppScript.rank++;}
 			}
-			if(player.distance>oppScript.distance) {oppScript.rank++;}
+			if(player.distance>oppScript.distance && player.reached!=2) {oppScript.rank++;}
 		}
 		if(previousRank==0) 
 		{
@@ -927,16 +928,16 @@ public class GamePlay : MonoBehaviour
 		}
 		if(player.rank!=previousRank && gameType !=3 && gameType !=4 && gameType !=5) 
 		{
-			// StopCoroutine on a freshly created enumerator does not stop an earlier run, so
-			// earlier popups can still hide the label early.
-			StopCoroutine(showPositionPopUp());
-			StartCoroutine (showPositionPopUp());
+			// Started and stopped by name, so a new popup stops the earlier one before it can hide
+			// the label early.
+			StopCoroutine("showPositionPopUp");
+			StartCoroutine ("showPositionPopUp");
 			previousRank = player.rank;
 		}
 		if(player.lap!=previousLap && gameType !=3&& gameType !=4 && gameType !=5)
 		{
-			StopCoroutine(showLapPopUp());
-			StartCoroutine (showLapPopUp());
+			StopCoroutine("showLapPopUp");
+			StartCoroutine ("showLapPopUp");
 			previousLap = player.lap;
 		}
 		if(gameType==2 && raceStatus==1)
@@ -966,8 +967,10 @@ public class GamePlay : MonoBehaviour
 			if(player.reached==2)
 			{
 				// When the player finishes with reached=2, the names below the player's slot shift
-				// up and the player is written into last place (16). This assumes the names array
-				// has at least 16 entries.
+				// up once, on the frame the race ends, and the player is written into last place
+				// (16); from then on the rivals no longer count the player ahead of them. This
+				// assumes the names array has at least 16 entries.
+				if(raceStatus==1)
 				for(int f=player.rank-1;f<15;f++)
 				{
 					RankPalletsManager.agent.namesAsPerPositions[f] = RankPalletsManager.agent.namesAsPerPositions[f+1];

@@ -140,7 +140,7 @@ public class LevelSelection : MonoBehaviour
 		agent.setScrollingEnabled (false);
 		alert.GetChild(0).GetComponent<Text>().text = (type == 1)?smashNCrashDis_Unlocked:policeCrashDis_Unlocked;
 		iTween.Stop (alert.gameObject);
-		alert.localPosition = new Vector3 (-Screen.width, alert.localPosition.y, alert.position.z);
+		alert.localPosition = new Vector3 (-Screen.width, alert.localPosition.y, alert.localPosition.z);
 		alert.gameObject.SetActive(true);
 
 		iTween.MoveTo(alert.gameObject,iTween.Hash("position",alertActualPos,"time",1,"easetype",iTween.EaseType.easeOutBack,"islocal",true));

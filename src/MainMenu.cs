@@ -101,7 +101,7 @@ public class MainMenu : MonoBehaviour
 
         animateTitle();
 
-        print("isPlaying: " + SoundBase.Instance.GetComponent<AudioSource>().isPlaying);
+        if (SoundBase.Instance != null) print("isPlaying: " + SoundBase.Instance.GetComponent<AudioSource>().isPlaying);
 
         // Only starts menu music when nothing is playing, so a track already running carries over
         // without restarting.

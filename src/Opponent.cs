@@ -433,6 +433,7 @@ public class Opponent : Vehicle
 				transform.GetComponent<OppTextureManager>().setRandomTexture();
 				transform.GetComponent<BoxCollider>().enabled=true;
 				showVehicle();
+				shootableFlag=0;
 				if(smokeEffect!=null){
 					Destroy(smokeEffect.gameObject);
 				}

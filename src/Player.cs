@@ -527,7 +527,7 @@ public class Player : Vehicle
 				rotY = -10;
 			}
 			innerCar.rotation = Quaternion.Lerp (innerCar.rotation, 
-	                                     Quaternion.Euler (innerCar.rotation.x, rotY, innerCar.rotation.z), 
+	                                     Quaternion.Euler (innerCar.eulerAngles.x, rotY, innerCar.eulerAngles.z), 
 			                                     Time.deltaTime * 10);
 			
 		}

@@ -309,9 +309,8 @@ public class RaceComplete : MonoBehaviour
 
 		//this is for playing Music at Levels
 		if (SoundBase.Instance != null) {
-			// Menu music is restarted only if something is still playing, so a source stopped in
-			// Start stays silent here.
-			if (SoundBase.Instance.GetComponent<AudioSource> ().isPlaying) {				
+			// Start stopped the race music, so the menu music is started again here.
+			if (!SoundBase.Instance.GetComponent<AudioSource> ().isPlaying) {				
 				SoundBase.Instance.GetComponent<AudioSource> ().Stop ();
 				SoundBase.Instance.GetComponent<AudioSource> ().mute = false;
                 SoundBase.Instance.GetComponent<AudioSource> ().clip = SoundBase.Instance.menuMusic;
@@ -379,7 +378,9 @@ public class RaceComplete : MonoBehaviour
                     PlayerPrefs.SetInt("FreshLevelUnlocked", selectedLevel + 1);
                 }
 
-                if (GamePlay.player.timeTaken < PlayerPrefs.GetFloat("BestTime_" + PlayerPrefs.GetInt("SelectedLevel")) || PlayerPrefs.GetFloat("BestTime_" + PlayerPrefs.GetInt("SelectedLevel")) == 0)
+                // Only a run that finished its laps has a time; one out of fuel or knocked out keeps
+                // the stored best time.
+                if (GamePlay.player.reached == 1 && (GamePlay.player.timeTaken < PlayerPrefs.GetFloat("BestTime_" + PlayerPrefs.GetInt("SelectedLevel")) || PlayerPrefs.GetFloat("BestTime_" + PlayerPrefs.GetInt("SelectedLevel")) == 0))
                 {
                     PlayerPrefs.SetFloat("BestTime_" + PlayerPrefs.GetInt("SelectedLevel"), GamePlay.player.timeTaken);
                     bestTimeLabel.color = new Color(0, 0.5019608f, 0.1254902f);

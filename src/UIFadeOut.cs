@@ -39,7 +39,7 @@ public class UIFadeOut : MonoBehaviour {
 		//Image fade
 		if(img != null){
 			img.color = new Color( img.color.r, img.color.g, img.color.b, img.color.a - Time.deltaTime * 1.0f/duration);
-			if(img.color.a <= 0 && duration != 0.7f)
+			if(img.color.a <= 0)
 				Destroy(gameObject);
 		}
 		

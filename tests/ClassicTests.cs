@@ -144,6 +144,12 @@ public class ClassicTests : GameTest
 		Assert.InRange(image.color.a, 0.01f, 0.1f);
 		Host.Runner.Frames(3);
 		Assert.False(picture);
+
+		GameObject icon = new GameObject("FadeOutIcon", typeof(RectTransform));
+		icon.AddComponent<Image>();
+		icon.AddComponent<UIFadeOut>().duration = 0.7f;
+		Host.Runner.Frames(43);
+		Assert.False(icon);
 	}
 
 	[Fact]

@@ -35,6 +35,8 @@ public class GamePlayTests : GameTest
 	public void RallyCountsDownThenDrivesWithTheHud()
 	{
 		StartGamePlay(1, 1);
+		// The accelerate button has a pressed texture but no RawImage to show it on.
+		Host.Runner.Find("Accelerate").GetComponent<ButtonResponder_Controls>().heldTexture = Host.Scenes.Asset<Texture>("pressed");
 		string count = "";
 		for (int f = 0; f < 250; f++)
 		{
@@ -47,7 +49,7 @@ public class GamePlayTests : GameTest
 		Assert.Equal("LAP: 1/2", Text("Lap"));
 		Assert.Equal("16", Text("Rank"));
 
-		Run("axis Vertical 1", "wait 3");
+		Run("hold Accelerate", "wait 3");
 		Assert.True(GamePlay.player.speed.z > 0.5f);
 		Assert.True(GamePlay.agent.fuel < 105);
 		Assert.InRange(int.Parse(Text("Distance").Split(' ')[0]), (int)GamePlay.player.distance - 3, (int)GamePlay.player.distance);
@@ -104,6 +106,8 @@ public class GamePlayTests : GameTest
 		Assert.Equal(0, GamePlay.agent.isPaused);
 		Assert.False(Shown("BlackBackground"));
 		Assert.True(GamePlay.player.distance > distance);
+		// The pause button's spring back, frozen by the pause, has played out.
+		Assert.Equal(Vector3.one, Host.Runner.Find("Pause").transform.localScale);
 	}
 
 	[Fact]
@@ -258,6 +262,8 @@ public class GamePlayTests : GameTest
 		Assert.Equal("Disqualified!", Text("Header"));
 		Assert.Equal("16/16", Text("Position"));
 		Assert.Equal("Fuel Low!", Text("Time16"));
+		Assert.Equal("Ace", Text("Name16"));
+		Assert.Equal(16, Enumerable.Range(1, 16).Select(i => Text("Name" + i)).Distinct().Count());
 		Assert.Equal(-1, PlayerPrefs.GetInt("LevelRank_2"));
 	}
 

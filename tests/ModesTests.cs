@@ -249,6 +249,15 @@ public class ModesTests : GameTest
 		Assert.Equal("Weapon1", GamePlay.agent.currentWeapon.sprite.name);
 		Assert.Equal("Car Missed!\nGun downgraded to 1.", Text("WeaponNotify"));
 
+		// Left behind away from the lap line, the missed car comes back ahead of the player,
+		// shootable again.
+		GamePlay.player.distance += 1000;
+		missed.distance = missed.currDistance = GamePlay.player.distance - 60;
+		Run("frames 2");
+		missed.distance = missed.currDistance = GamePlay.player.distance + 30;
+		Run("frames 2");
+		Assert.True(missed.pointer.gameObject.activeSelf);
+
 		// A lower score than the best keeps the best.
 		Run("axis Horizontal -1", "wait 1");
 		Assert.Equal(7, PlayerPrefs.GetInt("ShootingBestScore"));

@@ -168,6 +168,7 @@ public class ShopAdsTests : GameTest, IDisposable
 	[Fact]
 	public void ResultsOfferAVideoWhenOneIsLoadedAndItsRewardOpensTheNextLevel()
 	{
+		PlayerPrefs.SetFloat("BestTime_1", 50);
 		Menu();
 		Race();
 		GoogleMobileAdsHandler.instance.rewardBasedVideo.LoadForTest();
@@ -181,6 +182,8 @@ public class ShopAdsTests : GameTest, IDisposable
 		Assert.Equal(0, PlayerPrefs.GetInt("LevelRank_2"));
 		Assert.Equal(2, PlayerPrefs.GetInt("FreshLevelUnlocked"));
 		Assert.Equal("LevelSelection", Engine.sceneName);
+		// The run out of fuel set no time, so the best time stays.
+		Assert.Equal(50, PlayerPrefs.GetFloat("BestTime_1"));
 	}
 
 	[Fact]

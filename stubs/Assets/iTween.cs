@@ -107,6 +107,15 @@ public class iTween : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// Lets every paused tween in the scene go on.
+	/// </summary>
+	public static void Resume() {
+		foreach (iTween tween in tweens.ToArray()) {
+			if (tween != null && !tween.finished) tween.enabled = true;
+		}
+	}
+
+	/// <summary>
 	/// The tweens on the object that have not finished, paused ones included.
 	/// </summary>
 	public static int Count(GameObject target) {
