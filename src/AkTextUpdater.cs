@@ -17,7 +17,7 @@ public class AkTextUpdater : MonoBehaviour {
 		textComponent = transform.GetComponent<Text> ();
 		ActualScale = transform.localScale;
 		print ("text gameplay "+GamePlay.agent);
-		if (GamePlay.agent.gameType == 3) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP) {
 			if(number==2||number==3){
 				transform.gameObject.SetActive(false);
 			}
@@ -26,7 +26,7 @@ public class AkTextUpdater : MonoBehaviour {
 				transform.position+=new Vector3(0,40*Screen.height/768f,0);
 			}
 		}
-		if (GamePlay.agent.gameType == 4) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE) {
 			if(number==2){
 				transform.gameObject.SetActive(false);
 			}
@@ -34,7 +34,7 @@ public class AkTextUpdater : MonoBehaviour {
 				StartCoroutine(setRespectiveColor());
 			}
 		}
-		if (GamePlay.agent.gameType == 5) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN) {
 			if(number==2){
 				transform.gameObject.SetActive(false);
 			}
@@ -76,14 +76,14 @@ public class AkTextUpdater : MonoBehaviour {
 			}
 		}
 		else if(number == 3){
-			if(GamePlay.agent.gameType!=4){
+			if(GamePlay.agent.gameType!=(int)CHASE_GAME_TYPES.PLANE){
 				if(textComponent.text!="LAP: "+GamePlay.player.lap+"/"+GamePlay.agent.totalLaps){
 					textComponent.text="LAP: "+GamePlay.player.lap+"/"+GamePlay.agent.totalLaps;
 				}
 			}
 			// In gameType 4 this label counts destroyed targets against the target instead of
 			// laps.
-			if(GamePlay.agent.gameType==4){
+			if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.PLANE){
 				if(textComponent.text!=""+GamePlay.agent.totalDestroyed+"/"+GamePlay.agent.toBeDestroyed){
 					textComponent.text=""+GamePlay.agent.totalDestroyed+"/"+GamePlay.agent.toBeDestroyed;
 				}
@@ -161,35 +161,35 @@ public class AkTextUpdater : MonoBehaviour {
 				textComponent.text="/"+(GamePlay.agent.totalOpponents+1);
 			}
 		}else if(number==9){
-			if(GamePlay.agent.gameType==1||GamePlay.agent.gameType==2){
+			if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.CRIMINAL||GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.TIME){
 				if(textComponent.text!="position"){
 					textComponent.text="position";
 				}
 			}	
-			if(GamePlay.agent.gameType==3){
+			if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.COP){
 				if(textComponent.text!="takedowns"){
 					textComponent.text="takedowns";
 				}
 			}			
-			if(GamePlay.agent.gameType==4){
+			if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.PLANE){
 				if(textComponent.text!="smashes"){
 					textComponent.text="smashes";
 				}
 			}
 		}else if(number==10){
-			if(GamePlay.agent.gameType==1||GamePlay.agent.gameType==2){
+			if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.CRIMINAL||GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.TIME){
 				if(textComponent.text!="saved fuel"){
 					textComponent.text="saved fuel";
 				}
 			}
-			if(GamePlay.agent.gameType==3||GamePlay.agent.gameType==4){
+			if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.COP||GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.PLANE){
 				if(textComponent.text!="saved time"){
 					textComponent.text="saved time";
 				}
 			}
 		}
 		else if(number==11){
-			if(GamePlay.agent.gameType==5){
+			if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.OUTRUN){
 				// A score rise shows "+gain" for 0.5s. Restarting coroutines drops any pending
 				// reset, and storing the score prevents counting the same gain twice.
 				if(GamePlay.agent.prevShootingScore<GamePlay.agent.shootingScore){
@@ -199,20 +199,20 @@ public class AkTextUpdater : MonoBehaviour {
 				}
 			}
 		}else if(number==12){
-			if(GamePlay.agent.gameType==5){
+			if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.OUTRUN){
 				// Multiplier shown one higher than currentPower, so power 0 reads "x 1".
 				if(textComponent.text!="x "+(Monitor.currentPower+1)){
 					textComponent.text="x "+(Monitor.currentPower+1)+"";
 				}
 			}
 		}else if(number==13){
-			if(GamePlay.agent.gameType==5){
+			if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.OUTRUN){
 				if(textComponent.text!=""+GamePlay.agent.shootingBestScore){
 					textComponent.text=""+GamePlay.agent.shootingBestScore;
 				}
 			}
 		}else if(number==14){
-			if(GamePlay.agent.gameType==5){
+			if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.OUTRUN){
 				if(textComponent.text!=""+GamePlay.agent.shootingScore){
 					textComponent.text=""+GamePlay.agent.shootingScore;
 				}

@@ -20,7 +20,7 @@ public class Blades : MonoBehaviour {
 		print ("***************blast enm" + other.name);
 		if(currOpp != null) {
 			// Damage only in game type 4, and only while the player isn't knocked out.
-			if(GamePlay.agent.gameType == 4 && GamePlay.player.isKnockedOut == 0) {
+			if(GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE && GamePlay.player.isKnockedOut == 0) {
 				
 				currOpp.health = (float)currOpp.health - 100f;
 

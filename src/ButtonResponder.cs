@@ -63,7 +63,7 @@ public class ButtonResponder : ButtonListener
                     SoundBase.Instance.GetComponent<AudioSource>().Play();
 				}
 				// Game type 5 goes back to the main menu, not level select.
-				if(GamePlay.agent.gameType == 5)
+				if(GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN)
 					Application.LoadLevel("MainMenu");
 				else 
 					Application.LoadLevel("LevelSelection");

@@ -100,7 +100,7 @@ void respondToButtonClick()
 
 				print ("Button Number=" + buttonNumber);
 				LevelSelection.levelName = LevelSelection.levelName + buttonNumber;
-			if(PlayerPrefs.GetInt("GameType") == 1){
+			if(PlayerPrefs.GetInt("GameType") == (int)GameType.RallyRace){
 				Application.LoadLevel("LevelReview");
 			}else{
 				Application.LoadLevel ("GamePlay");

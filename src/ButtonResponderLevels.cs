@@ -30,7 +30,7 @@ public class ButtonResponderLevels : ButtonListener
 	/// </summary>
 	public override void OnStart()
 	{    
-		if(PlayerPrefs.GetInt("GameType") == 1)
+		if(PlayerPrefs.GetInt("GameType") == (int)GameType.RallyRace)
 		{
 			gameObject.GetComponent<Outline>().effectColor = LevelsManager.agent.borderColors[0];
 			// Level 1 must never read as locked, so an unset rank of 0 is replaced with -1. That
@@ -135,7 +135,7 @@ public class ButtonResponderLevels : ButtonListener
 				}
 			}
 		}
-		else if(PlayerPrefs.GetInt("GameType") == 2)
+		else if(PlayerPrefs.GetInt("GameType") == (int)GameType.CheckpointChallenge)
 		{
 			gameObject.GetComponent<Outline>().effectColor = LevelsManager.agent.borderColors[1];
 			// This is the same unlock rule as game type 1, but on the "CheckpointLevelRank" keys.
@@ -221,7 +221,7 @@ public class ButtonResponderLevels : ButtonListener
 				}
 			}
 		}    
-		else if(PlayerPrefs.GetInt("GameType") == 3)
+		else if(PlayerPrefs.GetInt("GameType") == (int)GameType.HumanPursuit)
 		{
 			gameObject.GetComponent<Outline>().effectColor = LevelsManager.agent.borderColors[2];
 			// This is the same unlock rule as game type 1, but on the "HPLevelRank" keys.
@@ -305,7 +305,7 @@ public class ButtonResponderLevels : ButtonListener
 				}
 			}
 		}    
-		else if(PlayerPrefs.GetInt("GameType") == 4)
+		else if(PlayerPrefs.GetInt("GameType") == (int)GameType.SmashAndCrash)
 		{
 			gameObject.GetComponent<Outline>().effectColor = LevelsManager.agent.borderColors[3];
 			// This is the same unlock rule as game type 1, but on the "SCLevelRank" keys.
@@ -412,7 +412,7 @@ public class ButtonResponderLevels : ButtonListener
 
 		yield return new WaitForSeconds(1f);
 		
-		if(PlayerPrefs.GetInt("GameType") == 1)
+		if(PlayerPrefs.GetInt("GameType") == (int)GameType.RallyRace)
 		{
 			if(PlayerPrefs.GetInt("LevelRank"+buttonNumber) == 1)
 			{
@@ -505,7 +505,7 @@ public class ButtonResponderLevels : ButtonListener
 		    
 		    
 		}
-		else if(PlayerPrefs.GetInt("GameType") == 2)
+		else if(PlayerPrefs.GetInt("GameType") == (int)GameType.CheckpointChallenge)
 		{
 			// This is the same sequence as game type 1, reading the "CheckpointLevelRank" and
 			// "CheckpointFinalScore" keys.
@@ -588,7 +588,7 @@ public class ButtonResponderLevels : ButtonListener
 		    
 		    
 		}
-		else if(PlayerPrefs.GetInt("GameType") == 3)
+		else if(PlayerPrefs.GetInt("GameType") == (int)GameType.HumanPursuit)
 		{
 			// This is the same sequence as game type 1, reading the "HPLevelRank" and
 			// "HpFinalScore" keys.
@@ -671,7 +671,7 @@ public class ButtonResponderLevels : ButtonListener
 		    
 		    
 		}
-		else if(PlayerPrefs.GetInt("GameType") == 4)
+		else if(PlayerPrefs.GetInt("GameType") == (int)GameType.SmashAndCrash)
 		{
 			// This is the same sequence as game type 1, reading the "SCLevelRank" and
 			// "ScFinalScore" keys.
@@ -787,7 +787,7 @@ public class ButtonResponderLevels : ButtonListener
 		mapBg.texture = LevelsManager.agent.mapBgTexture;
 		mapBg.color = new Color(1f,1f,1f,1f);
 		
-		if(PlayerPrefs.GetInt("GameType") == 1)
+		if(PlayerPrefs.GetInt("GameType") == (int)GameType.RallyRace)
 		{
 			// These are the same score, star and badge rules as in OnStart, applied to an unlocked
 			// level.
@@ -829,7 +829,7 @@ public class ButtonResponderLevels : ButtonListener
 				badgeIcons[0].texture = LevelsManager.agent.badgeTextures[0];
 			}
 		}
-		else if(PlayerPrefs.GetInt("GameType") == 2)
+		else if(PlayerPrefs.GetInt("GameType") == (int)GameType.CheckpointChallenge)
 		{
 			if( PlayerPrefs.GetInt("MaximumScore"+buttonNumber)>0)
 			{
@@ -869,7 +869,7 @@ public class ButtonResponderLevels : ButtonListener
 				badgeIcons[0].texture = LevelsManager.agent.badgeTextures[0];
 			}
 		}
-		else if(PlayerPrefs.GetInt("GameType") == 3)
+		else if(PlayerPrefs.GetInt("GameType") == (int)GameType.HumanPursuit)
 		{
 			if( PlayerPrefs.GetInt("MaximumScore"+buttonNumber)>0)
 			{
@@ -909,7 +909,7 @@ public class ButtonResponderLevels : ButtonListener
 				badgeIcons[0].texture = LevelsManager.agent.badgeTextures[0];
 			}
 		}
-		else if(PlayerPrefs.GetInt("GameType") == 4)
+		else if(PlayerPrefs.GetInt("GameType") == (int)GameType.SmashAndCrash)
 		{
 			if( PlayerPrefs.GetInt("MaximumScore"+buttonNumber)>0)
 			{
@@ -979,7 +979,7 @@ public class ButtonResponderLevels : ButtonListener
 		  SoundBase.Instance.GetComponent<AudioSource>().PlayOneShot(SoundBase.Instance.click);
 	  }
 	 
-	  if(PlayerPrefs.GetInt("GameType") == 1)
+	  if(PlayerPrefs.GetInt("GameType") == (int)GameType.RallyRace)
 	  {
 	   if(PlayerPrefs.GetInt("LevelRank"+buttonNumber) != 0)
 	   {
@@ -998,7 +998,7 @@ public class ButtonResponderLevels : ButtonListener
 		   LevelsManager.agent.popUpLabel(new Vector2(transform.position.x,Screen.height*0.05f));
 	   }
 	  }
-	  else if(PlayerPrefs.GetInt("GameType") == 2)
+	  else if(PlayerPrefs.GetInt("GameType") == (int)GameType.CheckpointChallenge)
 	  {
 	   if(PlayerPrefs.GetInt("CheckpointLevelRank"+buttonNumber) != 0)
 	   {
@@ -1013,7 +1013,7 @@ public class ButtonResponderLevels : ButtonListener
 		   LevelsManager.agent.popUpLabel(new Vector2(transform.position.x,Screen.height*0.05f));
 	   }
 	  }
-	  else if(PlayerPrefs.GetInt("GameType") == 3)
+	  else if(PlayerPrefs.GetInt("GameType") == (int)GameType.HumanPursuit)
 	  {
 	   if(PlayerPrefs.GetInt("HPLevelRank"+buttonNumber) != 0)
 	   {
@@ -1028,7 +1028,7 @@ public class ButtonResponderLevels : ButtonListener
 		   LevelsManager.agent.popUpLabel(new Vector2(transform.position.x,Screen.height*0.05f));
 	   }
 	  }
-	  else if(PlayerPrefs.GetInt("GameType") == 4)
+	  else if(PlayerPrefs.GetInt("GameType") == (int)GameType.SmashAndCrash)
 	  {
 	   if(PlayerPrefs.GetInt("SCLevelRank"+buttonNumber) != 0)
 	   {

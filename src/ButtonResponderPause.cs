@@ -26,8 +26,8 @@ public class ButtonResponderPause : ButtonListener {
 		rt = transform as RectTransform;
 		// Game types 3 and 4 lift the button by 50 units at a 768-pixel-high reference, scaled to
 		// the real screen height.
-		if(GamePlay.agent.gameType == 3) transform.position += new Vector3(0, 50 * Screen.height/768f, 0);
-		if(GamePlay.agent.gameType == 4) transform.position += new Vector3(0, 50 * Screen.height/768f, 0);
+		if(GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP) transform.position += new Vector3(0, 50 * Screen.height/768f, 0);
+		if(GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE) transform.position += new Vector3(0, 50 * Screen.height/768f, 0);
 	}	
 
 	IEnumerator disablePause(){ 

@@ -11,7 +11,7 @@ public class ButtonResponder_Controls : ButtonListener
 		if(GamePlay.agent.control_type == GamePlay.CONTROLS_TYPE.Tilt){	
 			switch(buttonNumber){
 				case 1: 
-					if(GamePlay.agent.gameType == 5) gameObject.SetActive(false);
+					if(GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN) gameObject.SetActive(false);
 					break;
 				case 2: gameObject.SetActive(false); break;
 				case 3: gameObject.SetActive(false); break;
@@ -21,10 +21,10 @@ public class ButtonResponder_Controls : ButtonListener
 					// screen this becomes -360.
 					rt4.anchoredPosition = new Vector2( rt4.anchoredPosition.x, -180 * Screen.height / 768f);
 					
-					if(GamePlay.agent.gameType == 4) gameObject.SetActive(false);
-					if(GamePlay.agent.gameType == 5) gameObject.SetActive(false);
+					if(GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE) gameObject.SetActive(false);
+					if(GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN) gameObject.SetActive(false);
 					break;
-				case 10: if(GamePlay.agent.gameType != 5) gameObject.SetActive(false); break;
+				case 10: if(GamePlay.agent.gameType != (int)CHASE_GAME_TYPES.OUTRUN) gameObject.SetActive(false); break;
 			}
 		}
 	}
@@ -120,8 +120,8 @@ public class ButtonResponder_Controls : ButtonListener
 		// not change the nitro value.
 		if(GamePlay.agent.nitroCount > 0){
 			GamePlay.agent.nitroCount--;
-			if(GamePlay.agent.gameType == 1 || GamePlay.agent.gameType == 2) GamePlay.agent.nitro = 100;
-			if(GamePlay.agent.gameType == 3) GamePlay.agent.nitro = 25;
+			if(GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME) GamePlay.agent.nitro = 100;
+			if(GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP) GamePlay.agent.nitro = 25;
 			
 			// audio sound applied
 			if(SoundBase.Instance != null) SoundBase.Instance.GetComponent<AudioSource>().PlayOneShot(SoundBase.Instance.nitroLaunch);

@@ -21,7 +21,7 @@ public class CountDown : MonoBehaviour
 		
 		// Game types 3 and 4 get no countdown, and the raceStatus change at the end of it never
 		// happens here.
-		if(GamePlay.agent.gameType != 3 && GamePlay.agent.gameType != 4)StartCoroutine(startCountDown());
+		if(GamePlay.agent.gameType != (int)CHASE_GAME_TYPES.COP && GamePlay.agent.gameType != (int)CHASE_GAME_TYPES.PLANE)StartCoroutine(startCountDown());
 		actualScale = transform.localScale;
 		transform.localScale = Vector3.zero;
 	}

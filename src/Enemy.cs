@@ -17,7 +17,7 @@ public class Enemy : MonoBehaviour {
 	void Update () {
 		// While firing in a running race, the car carrying the pointer loses strength faster at
 		// each weapon level.
-		if(Monitor.shouldFire && GamePlay.agent.gameType == 5 && GamePlay.agent.raceStatus == 1 && transform.GetComponent<Opponent>().pointer.gameObject.activeSelf) {
+		if(Monitor.shouldFire && GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN && GamePlay.agent.raceStatus == 1 && transform.GetComponent<Opponent>().pointer.gameObject.activeSelf) {
 			currStrength -= (Monitor.currentPower + 1) * 60 * Time.deltaTime;
 		}
 		if(currStrength <= 0) {
@@ -38,7 +38,7 @@ public class Enemy : MonoBehaviour {
 			turn.rollLeft();
 		}
 		dashFlag = 1;
-		if(GamePlay.agent.gameType == 5) {
+		if(GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN) {
 			// In type 5 each kill scores current power plus one, so power 2 gives 3.
 			GamePlay.agent.shootingScore += Monitor.currentPower + 1;
 			++GamePlay.agent.seriesDestroyedCount;

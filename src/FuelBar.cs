@@ -7,7 +7,7 @@ public class FuelBar : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		if(GamePlay.agent.gameType == 3 || GamePlay.agent.gameType == 4) transform.parent.gameObject.SetActive(false);
+		if(GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE) transform.parent.gameObject.SetActive(false);
 		img = transform.GetComponent<UnityEngine.UI.Image>();
 	}
 	

@@ -233,7 +233,7 @@ public class GUIEvents : MonoBehaviour {
 		
 		print ("PlayerName: "+PlayerPrefs.GetString("PlayerName"));
 		
-		PlayerPrefs.SetInt("GameType",1);
+		PlayerPrefs.SetInt("GameType",(int)CHASE_GAME_TYPES.CRIMINAL);
 		loading.gameObject.SetActive(true);
 		Application.LoadLevel("LevelSelection");
 		
@@ -267,7 +267,7 @@ public class GUIEvents : MonoBehaviour {
 	public void PlayKnockOut()
 	{	
 		SoundBase.Instance.GetComponent<AudioSource>().PlayOneShot(SoundBase.Instance.click);
-		PlayerPrefs.SetInt("GameType",2);
+		PlayerPrefs.SetInt("GameType",(int)CHASE_GAME_TYPES.TIME);
 		loading.gameObject.SetActive(true);
 		Application.LoadLevel("LevelSelection");
 	}
@@ -281,7 +281,7 @@ public class GUIEvents : MonoBehaviour {
 		if(pref_PlaySmashAndCrash>=smashNCrashToUnlock)
 		{
 			SoundBase.Instance.GetComponent<AudioSource>().PlayOneShot(SoundBase.Instance.click);
-			PlayerPrefs.SetInt("GameType",3);
+			PlayerPrefs.SetInt("GameType",(int)CHASE_GAME_TYPES.COP);
 			loading.gameObject.SetActive(true);
 			Application.LoadLevel("LevelSelection");
 		}else
@@ -306,7 +306,7 @@ public class GUIEvents : MonoBehaviour {
 		if(pref_PlaySmashAndCrash>=smashNCrashToUnlock)
 		{	
 			SoundBase.Instance.GetComponent<AudioSource>().PlayOneShot(SoundBase.Instance.click);
-			PlayerPrefs.SetInt("GameType",4);
+			PlayerPrefs.SetInt("GameType",(int)CHASE_GAME_TYPES.PLANE);
 			loading.gameObject.SetActive(true);
 			Application.LoadLevel("LevelSelection");	
 		}
@@ -333,7 +333,7 @@ public class GUIEvents : MonoBehaviour {
 			LevelSelection.levelName="ShootingMode";
 			SoundBase.Instance.GetComponent<AudioSource>().PlayOneShot(SoundBase.Instance.click);
 			PlayerPrefs.SetInt("SelectedLevel",1);
-			PlayerPrefs.SetInt("GameType",5);
+			PlayerPrefs.SetInt("GameType",(int)CHASE_GAME_TYPES.OUTRUN);
 			loading.gameObject.SetActive(true);
 			Application.LoadLevel("GamePlay");
 		}else

@@ -86,7 +86,7 @@ public class GamePlay : MonoBehaviour
 		}
 		gameType = PlayerPrefs.GetInt ("GameType");
 
-		if(gameType!=2) 
+		if(gameType!=(int)CHASE_GAME_TYPES.TIME) 
 		{
 			totalCheckpoints = 0;
 		}
@@ -119,7 +119,7 @@ public class GamePlay : MonoBehaviour
 		// prefabs, sky texture and sky colour below all come from it.
 		while(ThemeHolder.agent==null) {gameOverCanvas.gameObject.SetActive (false);yield return null;}     
 		lapPopUpLabelScale = lapPopUpLabel.transform.localScale;		
-		if(gameType==1)
+		if(gameType==(int)CHASE_GAME_TYPES.CRIMINAL)
 		{
 			totalLaps = MapManager.agent.laps;
 			targetIndicator.gameObject.SetActive(false); 
@@ -127,13 +127,13 @@ public class GamePlay : MonoBehaviour
 			startArch.gameObject.SetActive(true);
 			finishArch.gameObject.SetActive(false);
 		}
-		if(gameType==2)
+		if(gameType==(int)CHASE_GAME_TYPES.TIME)
 		{
 			totalLaps = 2;
 			targetIndicator.gameObject.SetActive(false); 
 			opponentBackPointer.gameObject.SetActive(false);
 		}
-		if(gameType==3)
+		if(gameType==(int)CHASE_GAME_TYPES.COP)
 		{
 			helpAlert.GetComponentInChildren<RawImage>().texture = instructions[1];
 			totalLaps = 100;
@@ -163,7 +163,7 @@ public class GamePlay : MonoBehaviour
 			targetIndicator.transform.GetChild (0).GetComponent<Image> ().fillAmount = MapManager.agent.policeModeTotalOpponents/5.0f;
 			targetIndicator.fillAmount = MapManager.agent.policeModeTotalOpponents/5.0f;
 		}
-		if(gameType==4)
+		if(gameType==(int)CHASE_GAME_TYPES.PLANE)
 		{
 			print ("dontShowSmashAlert" + dontShowSmashAlert);
 			if(dontShowSmashAlert==0) 
@@ -188,7 +188,7 @@ public class GamePlay : MonoBehaviour
 			StartCoroutine (showSmashedPopUp ());
 			handlingMultiplier*=2;
 		}
-		if(gameType==5) 
+		if(gameType==(int)CHASE_GAME_TYPES.OUTRUN) 
 		{
 			print ("dontShowSmashAlert" + dontShowSmashAlert);
 			if(dontShowSmashAlert==0) 
@@ -283,7 +283,7 @@ public class GamePlay : MonoBehaviour
 			if(i%4==0) {zcor += 15;xmul = 1;}
 			zcor += 0.1f;
 			Opponent tempOppDetails = tempOpp.GetComponent<Opponent> ();
-			if(gameType==1 || gameType==5)
+			if(gameType==(int)CHASE_GAME_TYPES.CRIMINAL || gameType==(int)CHASE_GAME_TYPES.OUTRUN)
 			{
 				int tempi = i;
 				// This folds indices above 15 back into 1 to 15, so 15-tempi stays in 0 to 14.
@@ -303,9 +303,9 @@ public class GamePlay : MonoBehaviour
 			else if(i<totalOpponents/2) {tempOppDetails.maxSpeed = tempSpeed*Random.Range(0.65f,0.75f);}
 			else if(i<totalOpponents*0.75f) {tempOppDetails.maxSpeed = tempSpeed*Random.Range(0.75f,0.85f);}
 			else {tempOppDetails.maxSpeed = tempSpeed*Random.Range(0.85f,0.95f);}
-			if(gameType==1||gameType==2)
+			if(gameType==(int)CHASE_GAME_TYPES.CRIMINAL||gameType==(int)CHASE_GAME_TYPES.TIME)
 				tempOppDetails.acceleration = tempOppDetails.maxSpeed * 0.003f;
-			if(gameType==3)
+			if(gameType==(int)CHASE_GAME_TYPES.COP)
 			{
 				// Chase mode overrides the banded speed, so targets run at 95% of the player's top
 				// speed with the same acceleration.
@@ -322,7 +322,7 @@ public class GamePlay : MonoBehaviour
 			// In the smash and shoot modes, the block here overrides speed and scatters cars 100
 			// to 549 units ahead. currDistance has to match that offset or ranking and distance
 			// logic would disagree with the visible position.
-			if(gameType==4 || gameType==5)
+			if(gameType==(int)CHASE_GAME_TYPES.PLANE || gameType==(int)CHASE_GAME_TYPES.OUTRUN)
 			{
 				tempOppDetails.maxSpeed = player.maxSpeed*Random.Range(0.5f,0.7f);
 				tempOppDetails.acceleration = tempOppDetails.maxSpeed*0.0015f;
@@ -339,7 +339,7 @@ public class GamePlay : MonoBehaviour
 		tempLine.rectTransform.anchoredPosition = new Vector2(5,-300);
 		tempLine.rectTransform.sizeDelta = new Vector2(tempLine.rectTransform.sizeDelta.x*2,tempLine.rectTransform.sizeDelta.y); 
 		tempLine.color = Color.green;
-		if(gameType==3) {hideOpponents();StartCoroutine(spawnTraffic());}
+		if(gameType==(int)CHASE_GAME_TYPES.COP) {hideOpponents();StartCoroutine(spawnTraffic());}
 		transform.parent = player.transform.Find ("CameraParent");
 		for(int sets=0;sets<MapManager.agent.coinSets.Length;sets++)
 		{			
@@ -379,9 +379,9 @@ public class GamePlay : MonoBehaviour
 		if(isPaused==0)
 		{
 		if(raceStatus == 1 || raceStatus == 2) {
-		if(gameType==1 || gameType==2 || gameType==5)
+		if(gameType==(int)CHASE_GAME_TYPES.CRIMINAL || gameType==(int)CHASE_GAME_TYPES.TIME || gameType==(int)CHASE_GAME_TYPES.OUTRUN)
 		gameTime += Time.deltaTime;
-		if(gameType==3 || gameType==4) {
+		if(gameType==(int)CHASE_GAME_TYPES.COP || gameType==(int)CHASE_GAME_TYPES.PLANE) {
 		if(winFlag==0) {gameTime -= Time.deltaTime;
 			// The countdown is clamped at zero, and running out knocks the player out, which ends
 			// the mission.
@@ -394,7 +394,7 @@ public class GamePlay : MonoBehaviour
 		setCamera ();
 		setRanks ();
 		checkWhetherReached();
-		if(gameType==1 || gameType==2 || (gameType==3 && raceStatus!=0) || gameType==4 || gameType==5)
+		if(gameType==(int)CHASE_GAME_TYPES.CRIMINAL || gameType==(int)CHASE_GAME_TYPES.TIME || (gameType==(int)CHASE_GAME_TYPES.COP && raceStatus!=0) || gameType==(int)CHASE_GAME_TYPES.PLANE || gameType==(int)CHASE_GAME_TYPES.OUTRUN)
 		{
 			// Before the bend starts, the bend bias tracks the remaining distance, so the curve
 			// seems to approach.
@@ -470,14 +470,14 @@ public class GamePlay : MonoBehaviour
 		targetRotation = new Quaternion (transform.rotation.x, 0, inputHorizontal * -0.1f, transform.rotation.w);
 		transform.rotation = Quaternion.Lerp (transform.rotation, targetRotation, Time.deltaTime * 5);
 
-		if(gameType==3 && raceStatus!=0) {manageHPType();}
-		if(gameType==4 && raceStatus!=0) {manageSmashAndCrash();}
-		if(gameType==5 && raceStatus!=0) {manageShooting();}
+		if(gameType==(int)CHASE_GAME_TYPES.COP && raceStatus!=0) {manageHPType();}
+		if(gameType==(int)CHASE_GAME_TYPES.PLANE && raceStatus!=0) {manageSmashAndCrash();}
+		if(gameType==(int)CHASE_GAME_TYPES.OUTRUN && raceStatus!=0) {manageShooting();}
 	}
 
 	IEnumerator hidePopUpLabel ()
 	{
-		if(gameType==3 && dontShowPoliceChaseAlert==0) {StartCoroutine(showHelpPopUp());}
+		if(gameType==(int)CHASE_GAME_TYPES.COP && dontShowPoliceChaseAlert==0) {StartCoroutine(showHelpPopUp());}
 		yield return new WaitForSeconds (3.5f);
 		popUpLabel.gameObject.SetActive (false);
 	}
@@ -795,7 +795,7 @@ public class GamePlay : MonoBehaviour
 		oppScript.rankDot.gameObject.SetActive(true);
 		spawnCount ++;
 		// Each chase target is tougher than the last: 34, 51, 68 and so on.
-		if(gameType==3) {oppScript.health = 17*(spawnCount+1);oppScript.actualHealth = oppScript.health;}
+		if(gameType==(int)CHASE_GAME_TYPES.COP) {oppScript.health = 17*(spawnCount+1);oppScript.actualHealth = oppScript.health;}
 		print ("oppScript.distance: " + oppScript.distance);
 		oppScript.lap= player.lap;
 		oppScript.speed.z = player.speed.z*0.9f;
@@ -870,16 +870,16 @@ public class GamePlay : MonoBehaviour
 		// The speed backup above must read the target before this increment moves the index to the
 		// next opponent.
 		opponentsTakenDown++;
-		if(gameType==3) {totalDestroyed++;}
+		if(gameType==(int)CHASE_GAME_TYPES.COP) {totalDestroyed++;}
 		// This matches the 0.2-per-target scale of the indicator set in Start.
 		targetIndicator.transform.GetChild (0).GetComponent<Image> ().fillAmount -= 0.2f;
 
         float waitTime;
-        if (gameType == 3) waitTime = 2f;
+        if (gameType == (int)CHASE_GAME_TYPES.COP) waitTime = 2f;
         else waitTime = 1.3f;
 		yield return new WaitForSeconds (waitTime);
 		transform.rotation = rotationBackUp;transform.localPosition = positionBackUp;
-		if(gameType==3) {StartCoroutine (showTakeDownPopUp ());}
+		if(gameType==(int)CHASE_GAME_TYPES.COP) {StartCoroutine (showTakeDownPopUp ());}
 		player.speed.z = player.speedBackUp;
 		speedFlag = 0;
 
@@ -898,7 +898,7 @@ public class GamePlay : MonoBehaviour
 			print ("finish");
 		}
 		yield return new WaitForSeconds (2);
-		if(opponentsTakenDown<totalOpponents && gameType==3)
+		if(opponentsTakenDown<totalOpponents && gameType==(int)CHASE_GAME_TYPES.COP)
 		{StartCoroutine(spawnOneOpponent());}
 	}
 
@@ -926,7 +926,7 @@ public class GamePlay : MonoBehaviour
 			previousRank = player.rank;
 			positionPopUpLabel.gameObject.SetActive(false);
 		}
-		if(player.rank!=previousRank && gameType !=3 && gameType !=4 && gameType !=5) 
+		if(player.rank!=previousRank && gameType !=(int)CHASE_GAME_TYPES.COP && gameType !=(int)CHASE_GAME_TYPES.PLANE && gameType !=(int)CHASE_GAME_TYPES.OUTRUN) 
 		{
 			// Started and stopped by name, so a new popup stops the earlier one before it can hide
 			// the label early.
@@ -934,13 +934,13 @@ public class GamePlay : MonoBehaviour
 			StartCoroutine ("showPositionPopUp");
 			previousRank = player.rank;
 		}
-		if(player.lap!=previousLap && gameType !=3&& gameType !=4 && gameType !=5)
+		if(player.lap!=previousLap && gameType !=(int)CHASE_GAME_TYPES.COP&& gameType !=(int)CHASE_GAME_TYPES.PLANE && gameType !=(int)CHASE_GAME_TYPES.OUTRUN)
 		{
 			StopCoroutine("showLapPopUp");
 			StartCoroutine ("showLapPopUp");
 			previousLap = player.lap;
 		}
-		if(gameType==2 && raceStatus==1)
+		if(gameType==(int)CHASE_GAME_TYPES.TIME && raceStatus==1)
 		{
 			// In mode 2, being last makes the position alert blink.
 			if(player.rank == totalOpponents+1)
@@ -962,7 +962,7 @@ public class GamePlay : MonoBehaviour
 				{Destroy(positionAlertBg.transform.GetComponent<UIBlink>());positionAlertBg.transform.GetComponent<Image>().enabled = false;}
 			}
 		}
-		if(gameType==1 || gameType==2)
+		if(gameType==(int)CHASE_GAME_TYPES.CRIMINAL || gameType==(int)CHASE_GAME_TYPES.TIME)
 		{
 			if(player.reached==2)
 			{
@@ -980,14 +980,14 @@ public class GamePlay : MonoBehaviour
 			}
 		}
 		// Objective modes only use rank 1 for a win, 10 for a loss and 2 for in progress.
-		if(gameType==3)
+		if(gameType==(int)CHASE_GAME_TYPES.COP)
 		{
 			player.rank = 2;
 			if(targetOpponent!=null) {targetOpponent.GetComponent<Opponent>().rank = 1;}
 			if(player.reached==-4) {player.rank = 10;}
 			if(player.reached==4) {player.rank = 1;}
 		}
-		if(gameType==4 || gameType==5)
+		if(gameType==(int)CHASE_GAME_TYPES.PLANE || gameType==(int)CHASE_GAME_TYPES.OUTRUN)
 		{
 			player.rank = 2;
 			if(player.reached==-4) {gameTime = 0;player.rank = 10;}
@@ -1015,8 +1015,8 @@ public class GamePlay : MonoBehaviour
 		{
 			// lapPopUpFlag 1 keeps this intro label visible until the player accelerates (see
 			// setInputs).
-			if(gameType==4){lapPopUpLabel.text = "Smash "+toBeDestroyed+" cars\n in "+gameTime+" seconds.";}
-			if(gameType==5){lapPopUpLabel.text = "Shoot all the cars \non the way.";}
+			if(gameType==(int)CHASE_GAME_TYPES.PLANE){lapPopUpLabel.text = "Smash "+toBeDestroyed+" cars\n in "+gameTime+" seconds.";}
+			if(gameType==(int)CHASE_GAME_TYPES.OUTRUN){lapPopUpLabel.text = "Shoot all the cars \non the way.";}
 			print("showing...");lapPopUpFlag = 1;
 		}
 		else if(totalDestroyed == toBeDestroyed)        {lapPopUpLabel.text = "Target\nAchieved";}
@@ -1032,13 +1032,13 @@ public class GamePlay : MonoBehaviour
 		print ("Inside showHelpPopUp "+currentLevel);
 		float alertHoldDur = 2.5f;
 		yield return null;
-		if(gameType==3 || gameType==4) 
+		if(gameType==(int)CHASE_GAME_TYPES.COP || gameType==(int)CHASE_GAME_TYPES.PLANE) 
 		{
 			if(currentLevel<=HELP_MAX_LEVELS) 
 			{
 				helpAlert.gameObject.SetActive(true);
-				helpAlert.GetComponentInChildren<Text>().text = (gameType==4) ? crashHelp : policeChaseHelp; 
-				helpAlert.GetComponentInChildren<RawImage>().texture = (gameType==4) ? instructions[0] : instructions[1]; 
+				helpAlert.GetComponentInChildren<Text>().text = (gameType==(int)CHASE_GAME_TYPES.PLANE) ? crashHelp : policeChaseHelp; 
+				helpAlert.GetComponentInChildren<RawImage>().texture = (gameType==(int)CHASE_GAME_TYPES.PLANE) ? instructions[0] : instructions[1]; 
 				helpAlert.localPosition = new Vector3(0,0,0);
 				helpAlert.localScale = Vector3.zero;
 				Vector3 pos = new Vector3(0,0,0);
@@ -1114,12 +1114,12 @@ public class GamePlay : MonoBehaviour
 		}
 		else
 		{
-			if(gameType==1) {inputHorizontal = Input.GetAxis ("Horizontal")*1.33f;} else{inputHorizontal = Input.GetAxis ("Horizontal")*2;}
+			if(gameType==(int)CHASE_GAME_TYPES.CRIMINAL) {inputHorizontal = Input.GetAxis ("Horizontal")*1.33f;} else{inputHorizontal = Input.GetAxis ("Horizontal")*2;}
 			inputVertical = Input.GetAxis ("Vertical");
 			if(Input.GetAxis ("Vertical")>0) {inputFlag = 1;}
 		}
 		// Shooting mode drives forward by itself until the player first presses accelerate.
-		if(gameType==5 && inputFlag==0) {inputVertical = 1f;}
+		if(gameType==(int)CHASE_GAME_TYPES.OUTRUN && inputFlag==0) {inputVertical = 1f;}
 		if(raceStatus==1 && inputVertical>0 && lapPopUpLabel.gameObject.activeSelf && lapPopUpFlag==1) 
 		{lapPopUpLabel.gameObject.SetActive(false);}
 	}
@@ -1184,14 +1184,14 @@ public class GamePlay : MonoBehaviour
 		if(player.reached != 0 && raceStatus == 1)
 		{
 
-			if(gameType==3)
+			if(gameType==(int)CHASE_GAME_TYPES.COP)
 			{
 				PlayerPrefs.SetInt("TotalChasedByPolice",PlayerPrefs.GetInt("TotalChasedByPolice")+totalDestroyed);
 				if(LocalGCManager.agent!=null) {
 					LocalGCManager.agent.ReportScore (PlayerPrefs.GetInt("TotalChasedByPolice"), LocalGCManager.LEADERBOARD_ID_POLICE); 
 				}
 			}
-			if(gameType==5)
+			if(gameType==(int)CHASE_GAME_TYPES.OUTRUN)
 			{
 
 				if(shootingBestScore<shootingScore)
@@ -1283,8 +1283,8 @@ public class GamePlay : MonoBehaviour
 	{
 		print ("GameType " + gameType);
 		// The choice is held in static fields, so it lasts for the session but is not saved.
-		if(gameType==4 || gameType==5) {dontShowSmashAlert = 1;}
-		else if(gameType==3) {dontShowPoliceChaseAlert = 1;}
+		if(gameType==(int)CHASE_GAME_TYPES.PLANE || gameType==(int)CHASE_GAME_TYPES.OUTRUN) {dontShowSmashAlert = 1;}
+		else if(gameType==(int)CHASE_GAME_TYPES.COP) {dontShowPoliceChaseAlert = 1;}
 		Resume ();
 	}
 }

@@ -8,7 +8,7 @@ public class HealthBar : MonoBehaviour
 	void Start ()
 	{
 		// Game types 3 and 4 hide the whole bar.
-		if(GamePlay.agent.gameType==3 || GamePlay.agent.gameType==4)
+		if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.COP || GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.PLANE)
 		{
 			transform.parent.gameObject.SetActive(false);
 		}

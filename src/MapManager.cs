@@ -100,12 +100,12 @@ public class MapManager : MonoBehaviour
         RectTransform corners = GetComponent<RectTransform>();
 
         // In game type 3 the first waypoint is hidden as well.
-        if (GamePlay.agent.gameType == 3)
+        if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP)
         {
             waypointsParent.GetChild(0).gameObject.SetActive(false);
         }
         // In game type 5 the whole map is switched off, which also stops Update.
-        if (GamePlay.agent.gameType == 5)
+        if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN)
         {
             gameObject.SetActive(false);
         }

@@ -14,7 +14,7 @@ public class OppTextureManager : MonoBehaviour {
 
          // Modes 1, 2, 4, 5 and type-1 opponents in mode 3 get a random skin; other opponents take
          // textures in order.
-         if (GamePlay.agent.gameType == 1 || GamePlay.agent.gameType == 2 || (GamePlay.agent.gameType == 3 && this.GetComponent<Opponent>().type==1) || GamePlay.agent.gameType == 4 || GamePlay.agent.gameType == 5)
+         if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME || (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP && this.GetComponent<Opponent>().type==1) || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN)
         {
             setRandomTexture();
 

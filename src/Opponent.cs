@@ -54,14 +54,14 @@ public class Opponent : Vehicle
 	{
 		// When gameType is 3, type 0 cars keep the health set in the inspector; every other case
 		// starts at 100.
-		if(GamePlay.agent.gameType!=3||type==1)
+		if(GamePlay.agent.gameType!=(int)CHASE_GAME_TYPES.COP||type==1)
 		health=100;
 		
 		// Kept as the denominator for the health bar, so health / actualHealth runs from 1 down to
 		// 0.
 		actualHealth=health;
 		pointerScale=pointer.localScale;
-		if(GamePlay.agent.gameType!=3){
+		if(GamePlay.agent.gameType!=(int)CHASE_GAME_TYPES.COP){
 			healthBar.parent.gameObject.SetActive(false);
 			pointer.gameObject.SetActive(false);
 
@@ -71,7 +71,7 @@ public class Opponent : Vehicle
 			rollOn = transform.GetComponent<RollOn> ();
 		}
 		plBGOriginalScale = positionLabel.transform.localScale;
-		if (PlayerPrefs.GetInt ("GameType") != 1 && PlayerPrefs.GetInt ("GameType") != 5) {
+		if (PlayerPrefs.GetInt ("GameType") != (int)CHASE_GAME_TYPES.CRIMINAL && PlayerPrefs.GetInt ("GameType") != (int)CHASE_GAME_TYPES.OUTRUN) {
 			positionLabel.gameObject.SetActive (false);
 		}
 
@@ -87,14 +87,14 @@ public class Opponent : Vehicle
 			return;
 		}
 		//Basic Section
-		if (GamePlay.agent.gameType == 4) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE) {
 			// rollOn is only looked up in OnStart, so gameType 4 and 5 need a RollOn component on
 			// the car or this line fails.
 			if (rollOn.rollFlag) {
 				return;
 			}
 		} 
-		if (GamePlay.agent.gameType == 5) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN) {
 			if (rollOn.rollFlag) {
 				return;
 			}
@@ -113,7 +113,7 @@ public class Opponent : Vehicle
 			rankSuffix = "rd";
 		}
 		positionLabel.text = "" + rank + rankSuffix + ". " + name;
-		if (GamePlay.agent.gameType == 5) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN) {
 			positionLabel.text = name;
 		}
 
@@ -162,8 +162,8 @@ public class Opponent : Vehicle
 
 		//hide label
 		if(!(rank<= GamePlay.player.rank-1 && rank>= GamePlay.player.rank-3&& transform.position.z<50f)){
-			if (GamePlay.agent.gameType!=5){dis=0f;}
-			if (GamePlay.agent.gameType==5 && (transform.position.z>80f||!center.gameObject.activeSelf)) {
+			if (GamePlay.agent.gameType!=(int)CHASE_GAME_TYPES.OUTRUN){dis=0f;}
+			if (GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.OUTRUN && (transform.position.z>80f||!center.gameObject.activeSelf)) {
 				dis=0f;
 			}}
 
@@ -206,7 +206,7 @@ public class Opponent : Vehicle
 		if (GamePlay.agent.raceStatus != 0) {
 			//distance between opponent and player
 			manageSpeed ();
-			if (GamePlay.agent.gameType == 1 || GamePlay.agent.gameType == 2) {
+			if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME) {
 				manageTimer ();
 			}
 			//move sideways towards targetX
@@ -235,15 +235,15 @@ public class Opponent : Vehicle
 
 		//Basic Section End
 
-		if (GamePlay.agent.gameType == 3) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP) {
 			manageHPType ();
 			manageTimer222 ();
 		}
-		if (GamePlay.agent.gameType == 4) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE) {
 			manageSCType ();
 			manageTimer222 ();
 		}
-		if (GamePlay.agent.gameType == 5) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN) {
 			manageShootingType ();
 			manageTimer222 ();
 		}
@@ -538,14 +538,14 @@ public class Opponent : Vehicle
 		// gives 1.1 * maxSpeed.
 		distanceFromPlayer = GamePlay.player.distance + 20f - distance;
 		float targetSpeed = maxSpeed;
-		if (GamePlay.agent.gameType == 1 || GamePlay.agent.gameType == 2) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME) {
 			if(distanceFromPlayer < 0){
 				targetSpeed = maxSpeed - maxSpeed*(-distanceFromPlayer/100f)*0.05f;
 			}
 			if(distanceFromPlayer > 0){
 				targetSpeed = maxSpeed + maxSpeed*(distanceFromPlayer/100f)*0.05f;
 			}
-		} else if(GamePlay.agent.gameType == 3) {
+		} else if(GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP) {
 			if(distanceFromPlayer < 0){
 				targetSpeed = maxSpeed - maxSpeed*(-distanceFromPlayer/100f)*0.1f;
 				transform.position=new Vector3(transform.position.x,transform.position.y,transform.position.z-0.1f);
@@ -597,14 +597,14 @@ public class Opponent : Vehicle
 		}
 			
 
-		if (GamePlay.agent.gameType == 4) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE) {
 			if (GamePlay.agent.winFlag == 1) {
 				if (transform.position.z > GamePlay.player.transform.position.z) {
 					speed.z = GamePlay.player.maxSpeed;
 				}
 			}
 		}
-		if (GamePlay.agent.gameType == 5) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN) {
 			if (GamePlay.agent.winFlag == 1) {
 				if (transform.position.z > GamePlay.player.transform.position.z) {
 					speed.z = GamePlay.player.maxSpeed;
@@ -699,10 +699,10 @@ public class Opponent : Vehicle
 			if (transform.position.z < obj.transform.position.z) {
 					Transform effect = Instantiate (dashEffectPrefab, new Vector3 (transform.position.x, 1, transform.position.z +  transform.GetComponent<Collider>().bounds.size.z/2), Quaternion.identity) as Transform;
 					effect.parent = transform;
-					if (GamePlay.agent.gameType == 1 || GamePlay.agent.gameType == 2 || GamePlay.agent.gameType == 4 || GamePlay.agent.gameType == 5) {
+					if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN) {
 						speed.z = obj.speed.z*0.6f;
 					}
-					if (GamePlay.agent.gameType == 3) {
+					if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP) {
 						speed.z = obj.speed.z*0.8f;
 					}
 			}

@@ -10,7 +10,7 @@ public class PickUpItem : Vehicle
 	
 	public override void OnStart ()
 	{
-		if (GamePlay.agent.gameType == 3) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP) {
 			// Removes the leading Fuel children only. The loop breaks at the first other tag, so
 			// pickups must be ordered with removable tags first.
 			for (int i=0; i<transform.childCount; i++) {
@@ -20,7 +20,7 @@ public class PickUpItem : Vehicle
 				}else{break;}
 			}
 		}
-		if (GamePlay.agent.gameType == 4 || GamePlay.agent.gameType == 5) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN) {
 			for (int i=0; i<transform.childCount; i++) {
 				if(transform.GetChild(i).tag=="Fuel" || transform.GetChild(i).tag=="Nitro"){
 					transform.GetChild(i).gameObject.SetActive(false);

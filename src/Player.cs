@@ -152,7 +152,7 @@ public class Player : Vehicle
 			orgFuelScaleX = fuelBar.localScale.x;
 		}
 
-		if (PlayerPrefs.GetInt("GameType") == 3) {
+		if (PlayerPrefs.GetInt("GameType") == (int)CHASE_GAME_TYPES.COP) {
 			siren.gameObject.SetActive(true);
 		} else {
 			siren.gameObject.SetActive(false);
@@ -177,7 +177,7 @@ public class Player : Vehicle
 		shootingScoreLabel.transform.parent.gameObject.SetActive(false);
 
 
-		if (GamePlay.agent.gameType == 1) //Race Mode
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL) //Race Mode
 		{
 			positionLabel.color = Color.white;
 			this.handleMaterial.mainTexture = handleDetailsTextures[0];
@@ -187,7 +187,7 @@ public class Player : Vehicle
 				target3dLabel.gameObject.SetActive(false);
 			}
 		}
-		else if (GamePlay.agent.gameType == 3 || GamePlay.agent.gameType == 4) //Police Mode||Smash & Dash Mode
+		else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE) //Police Mode||Smash & Dash Mode
 		{
 			this.handleMaterial.mainTexture = handleDetailsTextures[1];
 			
@@ -203,7 +203,7 @@ public class Player : Vehicle
 				target3dLabel.gameObject.SetActive(true);
 			}
 		}
-		else if (GamePlay.agent.gameType == 5) //shootingMode
+		else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN) //shootingMode
 		{
 			this.handleMaterial.mainTexture = handleDetailsTextures[1];
 			positionLabel.color = Color.white;
@@ -234,7 +234,7 @@ public class Player : Vehicle
 
 		// The siren source exists only in police mode. Everything else checks sirenSound for null
 		// before using it.
-		if (GamePlay.agent.gameType == 3)
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP)
 		{
 			sirenSound = gameObject.AddComponent<AudioSource>();
 			sirenSound.loop = true;
@@ -245,12 +245,12 @@ public class Player : Vehicle
 				sirenSound.Play();
 		}
 
-		if (GamePlay.agent.gameType != 4 && blades != null)
+		if (GamePlay.agent.gameType != (int)CHASE_GAME_TYPES.PLANE && blades != null)
 		{
 			Destroy(blades.gameObject);
 		}
 		
-		if (GamePlay.agent.gameType != 3)
+		if (GamePlay.agent.gameType != (int)CHASE_GAME_TYPES.COP)
 		{
 			// PlayerTexture is 1-based, which is why OnAwake forces 0 up to 1. It must stay within
 			// 1..textures.Length, and handleTextures must be at least that long.
@@ -279,12 +279,12 @@ public class Player : Vehicle
 		speedPointer.eulerAngles = new Vector3(speedPointer.eulerAngles.x, speedPointer.eulerAngles.y, - 30 - 60 * PlayerPrefs.GetInt("PlayerTexture"));
 
 		// This count is only shown as the denominator in modes 3 and 4.
-		totalOpponents = GamePlay.agent.gameType == 4 ? MapManager.agent.smashCount : MapManager.agent.policeModeTotalOpponents;
+		totalOpponents = GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE ? MapManager.agent.smashCount : MapManager.agent.policeModeTotalOpponents;
 	}
 	
 	void updatePositionLabel()
 	{
-		if (GamePlay.agent.gameType == 1) //Race Mode
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL) //Race Mode
 		{
 			positionLabel.text = string.Empty + GamePlay.player.rank;
 			
@@ -310,7 +310,7 @@ public class Player : Vehicle
 			fuelBar.localScale = new Vector3(orgFuelScaleX * ((int)GamePlay.agent.fuel / 100f), fuelBar.localScale.y, fuelBar.localScale.z);
 			healthBar.localScale = new Vector3(orgHealthScaleX * (GamePlay.agent.health / 3f), healthBar.localScale.y, healthBar.localScale.z);
 		}
-		else if (GamePlay.agent.gameType == 3 || GamePlay.agent.gameType == 4) //Police Mode||Smash N' Dash Mode
+		else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE) //Police Mode||Smash N' Dash Mode
 		{
 			lapLabel.text = GamePlay.agent.totalDestroyed + "/" + totalOpponents;
 
@@ -367,7 +367,7 @@ public class Player : Vehicle
 			// actualGametime. The bar therefore drains in one-second steps.
 			fuelBar.localScale = new Vector3(orgFuelScaleX  *  ((int)GamePlay.agent.gameTime / GamePlay.agent.actualGametime), fuelBar.localScale.y, fuelBar.localScale.z);
 		}
-		else if (GamePlay.agent.gameType == 5)
+		else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN)
 		{
 			shootingScoreLabel.text = "" + GamePlay.agent.shootingScore;
 		}
@@ -402,7 +402,7 @@ public class Player : Vehicle
 		public override void OnUpdate()
 	{
 		updatePositionLabel();
-		if (GamePlay.agent.gameType == 4)
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE)
 		{
 			if (GamePlay.agent.inputHorizontal != 0 && GamePlay.agent.raceStatus == 1) //playing
 			{
@@ -663,7 +663,7 @@ public class Player : Vehicle
 				nitroEffect.gameObject.SetActive(false);
 
 				//for other modes
-				if (GamePlay.agent.gameType != 4 && GamePlay.agent.gameType != 5)
+				if (GamePlay.agent.gameType != (int)CHASE_GAME_TYPES.PLANE && GamePlay.agent.gameType != (int)CHASE_GAME_TYPES.OUTRUN)
 				{
 					// Acceleration comes in bands: fast start, then tapering. Modes 4 and 5 use
 					// their own gentler curves. The clamp below keeps every mode at or under
@@ -687,7 +687,7 @@ public class Player : Vehicle
 				}
 
 				//for Smash n Dash mode
-				if (GamePlay.agent.gameType == 4)
+				if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE)
 				{
 					//smashAndDash
 					if (speed.z < maxSpeed * 0.3f)
@@ -704,7 +704,7 @@ public class Player : Vehicle
 					}
 				}
 				//for shooting mode
-				if (GamePlay.agent.gameType == 5)
+				if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN)
 				{
 					if (speed.z < maxSpeed * 0.4f)
 					{
@@ -727,7 +727,7 @@ public class Player : Vehicle
 				}
 
 				//only for race mode
-				if (GamePlay.agent.gameType == 1 || GamePlay.agent.gameType == 2)
+				if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME)
 				{
 					// Race modes burn fuel in proportion to speed. At 2.0 that is 0.02 per frame.
 					GamePlay.agent.fuel -= speed.z * 0.01f;
@@ -738,7 +738,7 @@ public class Player : Vehicle
 				}
 
 				//only for race mode
-				if (GamePlay.agent.gameType == 1 || GamePlay.agent.gameType == 2)
+				if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME)
 				{
 					if (GamePlay.agent.fuel <= 30)
 					{
@@ -794,7 +794,7 @@ public class Player : Vehicle
 			// Coasting slows the car to a stop in modes 1–3, or in any mode once fuel is empty or
 			// the car is knocked out. Modes 4 and 5 otherwise keep rolling at no less than half of
 			// maxSpeed.
-			if(((GamePlay.agent.gameType != 4 && GamePlay.agent.gameType != 5) || GamePlay.agent.fuel <= 0 || GamePlay.player.isKnockedOut == 1) && speed.z > 0)
+			if(((GamePlay.agent.gameType != (int)CHASE_GAME_TYPES.PLANE && GamePlay.agent.gameType != (int)CHASE_GAME_TYPES.OUTRUN) || GamePlay.agent.fuel <= 0 || GamePlay.player.isKnockedOut == 1) && speed.z > 0)
 			{
 				speed.z -= acceleration * GamePlay.agent.brakeMultiplier;
 				
@@ -814,7 +814,7 @@ public class Player : Vehicle
 					speed.z = 0;
 				}
 			}
-			else if (GamePlay.agent.gameType == 4 || GamePlay.agent.gameType == 5)
+			else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN)
 			{
 				if (speed.z > maxSpeed * 0.5f)
 				{
@@ -849,11 +849,11 @@ public class Player : Vehicle
 		//knocked Out
 		if (speed.z <= 0 && isKnockedOut == 1 && reached == 0) //only if reached == 0
 		{
-			if (GamePlay.agent.gameType == 3)
+			if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP)
 			{
 				reached = -4; 
 			}
-			else if (GamePlay.agent.gameType == 4 || GamePlay.agent.gameType == 5) //Smash n Dash Mode
+			else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN) //Smash n Dash Mode
 			{
 				if (GamePlay.agent.gameTime <= 0) //time limit reached
 				{
@@ -892,7 +892,7 @@ public class Player : Vehicle
 	}
 	public void changeTexture()
 	{
-		if (GamePlay.agent.gameType != 3)
+		if (GamePlay.agent.gameType != (int)CHASE_GAME_TYPES.COP)
 		{
 			PlayerPrefs.SetInt("PlayerTexture", PlayerPrefs.GetInt("PlayerTexture") + 1);
 			// Cycles the texture but wraps at textures.Length - 1, so the last texture, which
@@ -948,7 +948,7 @@ public class Player : Vehicle
 					
 					print("oppHit: " + other.gameObject.name);
 					StartCoroutine(AllowHit(0.5f));
-					if (GamePlay.agent.gameType == 1 || GamePlay.agent.gameType == 2)
+					if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME)
 					{
 						GamePlay.agent.health--;
 						if(GamePlay.agent.health <= 0)
@@ -958,7 +958,7 @@ public class Player : Vehicle
 							opponentHitFlag = 1;
 						}
 					}
-					if (GamePlay.agent.gameType == 1 || GamePlay.agent.gameType == 2)
+					if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME)
 					{
 						// The player drops to 60% of the rival's speed. On a front hit, the rival
 						// is instead set to 60% of the player's speed.
@@ -987,7 +987,7 @@ public class Player : Vehicle
 			}
 			else //hit on front
 			{
-				if (GamePlay.agent.gameType == 1 || GamePlay.agent.gameType == 2)
+				if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME)
 				{
 					opp.speed.z = speed.z * 0.6f;
 					Transform box1 = Instantiate(dashEffectPrefab, new Vector3(transform.position.x, 0.5f, transform.position.z - GetComponent<Collider>().bounds.size.z/2 ), Quaternion.identity) as Transform;
@@ -1009,7 +1009,7 @@ public class Player : Vehicle
 				GamePlay.agent.HapticFeedBack(iOSHapticFeedback.iOSFeedbackType.ImpactHeavy);
 			}
 
-			if(GamePlay.agent.gameType == 3)
+			if(GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP)
 			{
 				GamePlay.agent.HapticFeedBack(iOSHapticFeedback.iOSFeedbackType.ImpactHeavy);
 				// opp.triggerFlag, cleared in OnTriggerExit, keeps one contact to a single
@@ -1085,7 +1085,7 @@ public class Player : Vehicle
 				}
 			}
 
-			if (GamePlay.agent.gameType == 4 || GamePlay.agent.gameType == 5)
+			if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN)
 			{
 				if(!isVertical(transform, opp.transform))
 				{
@@ -1151,7 +1151,7 @@ public class Player : Vehicle
 			// 0). Hitting the same side again is ignored until sideHitFlag changes.
 			if(transform.position.x > 0 && sideHitFlag != 1)
 			{
-				if (GamePlay.agent.gameType == 1 || GamePlay.agent.gameType == 2 || GamePlay.agent.gameType == 3) 
+				if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP) 
 				{
 					speed.z = speed.z * 0.5f;
 					
@@ -1165,7 +1165,7 @@ public class Player : Vehicle
 			
 			if( transform.position.x < 0 && sideHitFlag != -1)
 			{
-				if (GamePlay.agent.gameType == 1 || GamePlay.agent.gameType == 2 || GamePlay.agent.gameType == 3) 
+				if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP) 
 				{
 					speed.z = speed.z * 0.5f;
 					
@@ -1177,7 +1177,7 @@ public class Player : Vehicle
 			}
 
 			// In modes 4 and 5, any wall or road object stops the car dead and knocks it out.
-			if (GamePlay.agent.gameType == 4 || GamePlay.agent.gameType == 5)
+			if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN)
 			{
 				speed.z = 0;
 				body.GetComponent<Renderer>().material = blackMaterial;

@@ -51,7 +51,7 @@ public class RaceComplete : MonoBehaviour
 
         levelLabel.text = "Level " + PlayerPrefs.GetInt("SelectedLevel");
 
-        if (PlayerPrefs.GetInt("GameType") == 1)
+        if (PlayerPrefs.GetInt("GameType") == (int)CHASE_GAME_TYPES.CRIMINAL)
         {
             shootingContent.gameObject.SetActive(false);
             // Assumes a 16-slot grid: namesAsPerPositions, playerNameLabels and rwFlags all need
@@ -78,7 +78,7 @@ public class RaceComplete : MonoBehaviour
                 rwFlags[i].texture = flagImages[index % 16];
             }
         }
-        else if (PlayerPrefs.GetInt("GameType") == 5)
+        else if (PlayerPrefs.GetInt("GameType") == (int)CHASE_GAME_TYPES.OUTRUN)
         {
             imgStrips[0].transform.parent.gameObject.SetActive(false);
             rightContent.gameObject.SetActive(false);
@@ -137,7 +137,7 @@ public class RaceComplete : MonoBehaviour
             // one per podium place in rank order.
             rwBadge.texture = badgeImages[playerRank - 1];
             headerLabel.text = "You Won!";
-            if (PlayerPrefs.GetInt("GameType") == 1)
+            if (PlayerPrefs.GetInt("GameType") == (int)CHASE_GAME_TYPES.CRIMINAL)
             {
                 int lastRank = PlayerPrefs.GetInt("LevelRank_" + selectedLevel);
                 int nextRank = PlayerPrefs.GetInt("LevelRank_" + (selectedLevel + 1));
@@ -163,7 +163,7 @@ public class RaceComplete : MonoBehaviour
                     bestTimeLabel.color = new Color(0, 0.5019608f, 0.1254902f);
                 }
             }
-            else if (PlayerPrefs.GetInt("GameType") == 3)
+            else if (PlayerPrefs.GetInt("GameType") == (int)CHASE_GAME_TYPES.COP)
             {
                 int lastRank = PlayerPrefs.GetInt("HPLevelRank" + selectedLevel);
                 int nextRank = PlayerPrefs.GetInt("HPLevelRank" + (selectedLevel + 1));
@@ -179,7 +179,7 @@ public class RaceComplete : MonoBehaviour
                     print("Smahsssss");
                 }
             }
-            else if (PlayerPrefs.GetInt("GameType") == 4)
+            else if (PlayerPrefs.GetInt("GameType") == (int)CHASE_GAME_TYPES.PLANE)
             {
                 int lastRank = PlayerPrefs.GetInt("SCLevelRank" + selectedLevel);
                 int nextRank = PlayerPrefs.GetInt("SCLevelRank" + (selectedLevel + 1));
@@ -298,7 +298,7 @@ public class RaceComplete : MonoBehaviour
     {
         displayLoading();
         // Type-5 results return to the main menu rather than the level list.
-        if (GamePlay.agent.gameType == 5)
+        if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN)
         {
             Application.LoadLevel("MainMenu");
         }
@@ -364,7 +364,7 @@ public class RaceComplete : MonoBehaviour
 
             rwBadge.texture = badgeImages[playerRank - 1];
             headerLabel.text = "You Won!";
-            if (PlayerPrefs.GetInt("GameType") == 1)
+            if (PlayerPrefs.GetInt("GameType") == (int)CHASE_GAME_TYPES.CRIMINAL)
             {
                 int lastRank = PlayerPrefs.GetInt("LevelRank_" + selectedLevel);
                 int nextRank = PlayerPrefs.GetInt("LevelRank_" + (selectedLevel + 1));
@@ -386,7 +386,7 @@ public class RaceComplete : MonoBehaviour
                     bestTimeLabel.color = new Color(0, 0.5019608f, 0.1254902f);
                 }
             }
-            else if (PlayerPrefs.GetInt("GameType") == 3)
+            else if (PlayerPrefs.GetInt("GameType") == (int)CHASE_GAME_TYPES.COP)
             {
                 int lastRank = PlayerPrefs.GetInt("HPLevelRank" + selectedLevel);
                 int nextRank = PlayerPrefs.GetInt("HPLevelRank" + (selectedLevel + 1));
@@ -402,7 +402,7 @@ public class RaceComplete : MonoBehaviour
                     print("Smahsssss");
                 }
             }
-            else if (PlayerPrefs.GetInt("GameType") == 4)
+            else if (PlayerPrefs.GetInt("GameType") == (int)CHASE_GAME_TYPES.PLANE)
             {
                 int lastRank = PlayerPrefs.GetInt("SCLevelRank" + selectedLevel);
                 int nextRank = PlayerPrefs.GetInt("SCLevelRank" + (selectedLevel + 1));

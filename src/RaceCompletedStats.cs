@@ -121,7 +121,7 @@ public class RaceCompletedStats : MonoBehaviour {
 			rank = 1;
 		}
 		if (rank <= 3) {
-			if (GamePlay.agent.gameType == 1) {
+			if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL) {
 				// In the LevelRank keys, 0 means the level is locked, -1 means unlocked but never
 				// placed, and 1 to 3 is the best place, lower being better. The stored rank is
 				// only replaced by a better one or the first one.
@@ -135,7 +135,7 @@ public class RaceCompletedStats : MonoBehaviour {
 					PlayerPrefs.SetInt("FreshLevelUnlocked", PlayerPrefs.GetInt("SelectedLevel") + 1);
 				}
 				print ("LevelRank" + PlayerPrefs.GetInt("SelectedLevel") + ": " + rank);
-			} else if (GamePlay.agent.gameType == 2) {
+			} else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME) {
 				// This follows the same rank and unlock rule as mode 1, using the
 				// CheckpointLevelRank keys.
 				if ((PlayerPrefs.GetInt("CheckpointLevelRank" + PlayerPrefs.GetInt("SelectedLevel")) == -1) || (PlayerPrefs.GetInt("CheckpointLevelRank" + PlayerPrefs.GetInt("SelectedLevel")) > rank))
@@ -145,7 +145,7 @@ public class RaceCompletedStats : MonoBehaviour {
 					PlayerPrefs.SetInt("FreshLevelUnlocked", PlayerPrefs.GetInt("SelectedLevel") + 1);
 				}
 				print ("CheckpointLevelRank" + PlayerPrefs.GetInt("SelectedLevel") + ": " + rank);
-			} else if (GamePlay.agent.gameType == 3) {
+			} else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP) {
 				// This follows the same rank and unlock rule as mode 1, using the HPLevelRank
 				// keys.
 				if ((PlayerPrefs.GetInt("HPLevelRank" + PlayerPrefs.GetInt("SelectedLevel")) == -1) || (PlayerPrefs.GetInt("HPLevelRank" + PlayerPrefs.GetInt("SelectedLevel")) > rank))
@@ -155,7 +155,7 @@ public class RaceCompletedStats : MonoBehaviour {
 					PlayerPrefs.SetInt("FreshLevelUnlocked", PlayerPrefs.GetInt("SelectedLevel") + 1);
 				}
 				print ("HPLevelRank" + PlayerPrefs.GetInt("SelectedLevel") + ": " + rank);
-			} else if (GamePlay.agent.gameType == 4) {
+			} else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE) {
 				// This follows the same rank and unlock rule as mode 1, using the SCLevelRank
 				// keys.
 				if ((PlayerPrefs.GetInt("SCLevelRank" + PlayerPrefs.GetInt("SelectedLevel")) == -1) || (PlayerPrefs.GetInt("SCLevelRank" + PlayerPrefs.GetInt("SelectedLevel")) > rank))
@@ -181,7 +181,7 @@ public class RaceCompletedStats : MonoBehaviour {
 		float alphaSpeed = 2.0f;
 		// In modes 3 and 4, reaching state 4 fades at 0.5 per second, which takes 2 seconds
 		// instead of 0.5.
-		if (GamePlay.agent.gameType == 3 || GamePlay.agent.gameType == 4) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE) {
 			if (GamePlay.player.reached == 4) {
 				alphaSpeed = 0.5f;
 			}
@@ -203,13 +203,13 @@ public class RaceCompletedStats : MonoBehaviour {
 				// it.
 				animationFlag = 2;
 				nextButtonPosition = buttons[0].position;
-				if (GamePlay.agent.gameType == 1) {
+				if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL) {
 					StartCoroutine(launchStats_111());
-				} else if (GamePlay.agent.gameType == 2) {
+				} else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME) {
 					StartCoroutine(launchStats_222());
-				} else if (GamePlay.agent.gameType == 3) {
+				} else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP) {
 					StartCoroutine(launchStats_333());
-				} else if (GamePlay.agent.gameType == 4) {
+				} else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE) {
 					StartCoroutine(launchStats_444());
 				}
 			}
@@ -217,21 +217,21 @@ public class RaceCompletedStats : MonoBehaviour {
 	}
 	
 	private void setPositionLabel() {
-		if (GamePlay.agent.gameType == 1 || GamePlay.agent.gameType == 2) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME) {
 			positionLabel.text = "" + rank;
 			switch(rank) {
 			case 1: suffixLabel.text = "st"; break;
 			case 2: suffixLabel.text = "nd"; break;
 			case 3: suffixLabel.text = "rd"; break;
 			}
-		} else if (GamePlay.agent.gameType == 3) {
+		} else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP) {
 			positionLabel.text = "Takedowns: " + GamePlay.agent.opponentsTakenDown;
 			positionLabel.fontSize = 30;
 			// Sets x to 0 to center the longer text, since there is no suffix label in these
 			// modes.
 			positionLabel.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, positionLabel.GetComponent<RectTransform>().anchoredPosition.y);
 			suffixLabel.text = string.Empty;
-		} else if (GamePlay.agent.gameType == 4) {
+		} else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE) {
 			positionLabel.text = "Smash Count: " + GamePlay.agent.totalDestroyed;
 			positionLabel.fontSize = 30;
 			positionLabel.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, positionLabel.GetComponent<RectTransform>().anchoredPosition.y);
@@ -261,10 +261,10 @@ public class RaceCompletedStats : MonoBehaviour {
 		badge.GetComponent<RawImage>().texture = positionIcons[rank - 1];
 		smallBadge.texture = positionIcons[rank - 1];
 		smallPositionLabel.text = positionNames[rank - 1];
-		if (GamePlay.agent.gameType == 3) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP) {
 			smallPositionLabel.text = "Takedowns: " + GamePlay.agent.opponentsTakenDown;
 		}
-		if (GamePlay.agent.gameType == 4) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE) {
 			smallPositionLabel.text = "Smash count: " + GamePlay.agent.totalDestroyed;
 		}
 		StartCoroutine(animate2DStars());
@@ -364,13 +364,13 @@ public class RaceCompletedStats : MonoBehaviour {
 	/// stays at 2.
 	/// </summary>
 	public void launchStats() {
-		if (GamePlay.agent.gameType == 1) {
+		if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL) {
 			StartCoroutine(launchStats_111());
-		} else if (GamePlay.agent.gameType == 2) {
+		} else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME) {
 			StartCoroutine(launchStats_222());
-		} else if (GamePlay.agent.gameType == 3) {
+		} else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP) {
 			StartCoroutine(launchStats_333());
-		} else if (GamePlay.agent.gameType == 4) {
+		} else if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE) {
 			StartCoroutine(launchStats_444());
 		}
 	}

@@ -54,7 +54,7 @@ public class RollOn : MonoBehaviour {
 
 	public void rollRight(){
 		speedX=0.1f;
-		if(GamePlay.agent.gameType==4 || GamePlay.agent.gameType==5){
+		if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.PLANE || GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.OUTRUN){
 			speedX=0.2f;
 		}
 		activate();
@@ -62,7 +62,7 @@ public class RollOn : MonoBehaviour {
 
 	public void rollLeft(){
 		speedX=-0.1f;
-		if(GamePlay.agent.gameType==4 || GamePlay.agent.gameType==5){
+		if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.PLANE || GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.OUTRUN){
 			speedX=-0.2f;
 		}
 		activate();
@@ -94,7 +94,7 @@ public class RollOn : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		float efix=0;
-		if(GamePlay.agent.gameType==4 || GamePlay.agent.gameType==5){
+		if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.PLANE || GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.OUTRUN){
 			// In game types 4 and 5 this object drifts in z while rolling, and the explosion is
 			// shifted by the opposite amount.
 			efix=-0.1f;
@@ -110,10 +110,10 @@ public class RollOn : MonoBehaviour {
 			shadow.position=new Vector3(transform.position.x,0.01f,transform.position.z);
 			// val is 1 at y=-5 and 0 at y=2; val above 1.5 means y below -8.5.
 			float val=1-((yOfArrow+5)/7);
-			if(GamePlay.agent.gameType<4){
+			if(GamePlay.agent.gameType<(int)CHASE_GAME_TYPES.PLANE){
 				body.Rotate(transform.rotation.x,transform.rotation.y,transform.rotation.z-((transform.position.x-prevPosition.x)*175));
 			}
-			if(GamePlay.agent.gameType==4 || GamePlay.agent.gameType==5){
+			if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.PLANE || GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.OUTRUN){
 				body.Rotate(transform.rotation.x,transform.rotation.y,transform.rotation.z-((transform.position.x-prevPosition.x)*100));
 			}
 
@@ -170,7 +170,7 @@ public class RollOn : MonoBehaviour {
 				                            transform.position.y+shadowOrgPosition.y,
 				                            transform.position.z+shadowOrgPosition.z);
 				bounceCount=0;
-				if(GamePlay.agent.gameType==4 || GamePlay.agent.gameType==5){
+				if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.PLANE || GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.OUTRUN){
 					// In game types 4 and 5 this object must also carry an Opponent.
 					transform.GetComponent<Opponent>().hideVehicle();
 				}

@@ -62,7 +62,7 @@ public class Vehicle : MonoBehaviour {
 		// reached latches so finishing is handled once.
 		if(lap>GamePlay.agent.totalLaps && reached==0 && isKnockedOut==0){
 			reached=1;
-			if(GamePlay.agent.gameType==2){
+			if(GamePlay.agent.gameType==(int)CHASE_GAME_TYPES.TIME){
 				GamePlay.agent.knockOutLastOne();	
 			}
 			timeTaken=GamePlay.agent.gameTime;
