@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The menu scenes of issue 4, driven through the host as a player would.</summary>
+/// <summary>The menu scenes, driven through the host as a player would.</summary>
 public class MenuTests : GameTest
 {
 	public MenuTests()

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 7: shop, remove ads, mode purchase, interstitials, rewarded videos, leaderboards,
+/// <summary>Shop, remove ads, mode purchase, interstitials, rewarded videos, leaderboards,
 /// haptics and more apps, through the store and ad stand-ins; then the rules they rest on.</summary>
 public class ShopAdsTests : GameTest, IDisposable
 {
