@@ -22,7 +22,7 @@ public class Blades : MonoBehaviour {
 			// Damage only in game type 4, and only while the player isn't knocked out.
 			if(GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE && GamePlay.player.isKnockedOut == 0) {
 				
-				currOpp.health = (float)currOpp.health - 100f;
+				currOpp.health = currOpp.health - 100f;
 
 				// The dash effect spawns at height 1, half the player's collider width out on the
 				// opponent's side.

@@ -21,7 +21,7 @@ public class VehicleTexture : MonoBehaviour {
 
 			// Sets the texture on the material asset itself, so every renderer sharing mat shows
 			// the change.
-			mat.mainTexture = normaTexture as Texture;
+			mat.mainTexture = normaTexture;
 			siren.gameObject.SetActive(false);
 			blades.gameObject.SetActive(false);
 		}
@@ -29,20 +29,20 @@ public class VehicleTexture : MonoBehaviour {
 		if(PlayerPrefs.GetInt("GameType") == (int)CHASE_GAME_TYPES.COP){  //cop chasing car
 	
 			// Cop mode leaves the siren in whatever state the scene gave it.
-			mat.mainTexture = copTexture as Texture;
+			mat.mainTexture = copTexture;
 			blades.gameObject.SetActive(false);
 		}
 		
 		if(PlayerPrefs.GetInt("GameType") == (int)CHASE_GAME_TYPES.PLANE){  //normal chasing car in plane mode
 	
-			mat.mainTexture = normaTexture as Texture;
+			mat.mainTexture = normaTexture;
 			siren.gameObject.SetActive(false);
 			blades.gameObject.SetActive(true);
 		}
 		
 		if(PlayerPrefs.GetInt("GameType") == (int)CHASE_GAME_TYPES.OUTRUN){  //normal chasing car in outrun mode
 	
-			mat.mainTexture = normaTexture as Texture;
+			mat.mainTexture = normaTexture;
 			siren.gameObject.SetActive(false);
 			blades.gameObject.SetActive(false);
 		}
