@@ -25,10 +25,10 @@ public class OppTextureManager : MonoBehaviour {
              // The static counter hands out textures from the last one down: the first opponent
              // gets index total - 1. It is never reset here, so it keeps counting across scene
              // loads.
-             int num = MapManager.agent.policeModeTotalOpponents - textureNumber-1;
-             print("Texrue...." + num);
+             int textureIndex = MapManager.agent.policeModeTotalOpponents - textureNumber-1;
+             print("Texrue...." + textureIndex);
              textureNumber++;
-             body.material.mainTexture = textures[num];
+             body.material.mainTexture = textures[textureIndex];
          }
 	
 	}

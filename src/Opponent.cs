@@ -286,15 +286,15 @@ public class Opponent : Vehicle
 		// units ahead. A car found in front makes this one steer 3 units to its outer side.
 		if (Physics.Raycast(rayPointCenter, fwd, out hit, rayDistance) || Physics.Raycast(rayPointAfter, fwd, out hit, rayDistance) || Physics.Raycast(rayPointBefore, fwd, out hit, rayDistance))
 		{
-			Opponent obj = hit.transform.GetComponent<Opponent>();
-			if (obj != null) {
-				if (transform.position.x < obj.transform.position.x) {
-					targetX = obj.transform.position.x - 3f;
+			Opponent carAhead = hit.transform.GetComponent<Opponent>();
+			if (carAhead != null) {
+				if (transform.position.x < carAhead.transform.position.x) {
+					targetX = carAhead.transform.position.x - 3f;
 					speed.x = -0.1f;
 				}
 					
-				if (transform.position.x > obj.transform.position.x) {
-					targetX = obj.transform.position.x + 3f;
+				if (transform.position.x > carAhead.transform.position.x) {
+					targetX = carAhead.transform.position.x + 3f;
 					speed.x = 0.1f;
 				}
 					
@@ -692,18 +692,18 @@ public class Opponent : Vehicle
 
 	void OnTriggerEnter(Collider other) {
 		
-		Opponent obj = other.transform.GetComponent<Opponent>();
-		if (obj != null) {
+		Opponent otherOpp = other.transform.GetComponent<Opponent>();
+		if (otherOpp != null) {
 			// Only the rear car of a bump slows, to a fraction of the front car's speed, so a pair
 			// does not both brake.
-			if (transform.position.z < obj.transform.position.z) {
+			if (transform.position.z < otherOpp.transform.position.z) {
 					Transform effect = Instantiate (dashEffectPrefab, new Vector3 (transform.position.x, 1, transform.position.z +  transform.GetComponent<Collider>().bounds.size.z/2), Quaternion.identity) as Transform;
 					effect.parent = transform;
 					if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.CRIMINAL || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.TIME || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.PLANE || GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.OUTRUN) {
-						speed.z = obj.speed.z*0.6f;
+						speed.z = otherOpp.speed.z*0.6f;
 					}
 					if (GamePlay.agent.gameType == (int)CHASE_GAME_TYPES.COP) {
-						speed.z = obj.speed.z*0.8f;
+						speed.z = otherOpp.speed.z*0.8f;
 					}
 			}
 		}

@@ -502,14 +502,14 @@ public class Player : Vehicle
     {
     	prevX = transform.position.x;
 		float rotTime = 0.25f;
-		// rot and the iTween branches below run only when flag is 2. flag is fixed at 1, so only
-		// the Lerp tilt path takes effect.
+		// rot and the iTween branches below run only when steerStyle is 2. steerStyle is fixed at 1,
+		// so only the Lerp tilt path takes effect.
 		float rot = 1 + 7 * (speed.z / maxSpeed);
 
-		int flag = 1;
+		int steerStyle = 1;
 			
 		//separate code for tilt control
-		if(flag == 1)
+		if(steerStyle == 1)
 		{
 			// Yaw tilt is proportional to input and speed and clamped to ±10 degrees. Tilt
 			// controls halve it first.
@@ -543,7 +543,7 @@ public class Player : Vehicle
 			                          	Time.deltaTime * 5 * (speed.z / maxSpeed));
 			
 			
-			if (flag == 2 && horFlag != 1)
+			if (steerStyle == 2 && horFlag != 1)
 			{
 				iTween.RotateTo(innerCar.gameObject, iTween.Hash("rotation", new Vector3(0, rot, 0), "time", rotTime, "easetype", iTween.EaseType.easeOutSine));
 				horFlag = 1;
@@ -556,7 +556,7 @@ public class Player : Vehicle
 				                                transform.position.y, transform.position.z),
 			                          	Time.deltaTime * 5 * (speed.z / maxSpeed));
 			
-			if (flag == 2 && horFlag != -1)
+			if (steerStyle == 2 && horFlag != -1)
 			{
 				iTween.RotateTo(innerCar.gameObject, iTween.Hash("rotation", new Vector3(0, - rot, 0), "time", rotTime, "easetype", iTween.EaseType.easeOutSine));
 				horFlag = -1;
@@ -564,7 +564,7 @@ public class Player : Vehicle
 		}
 		else 
 		{
-			if (flag == 2 && horFlag != 0)
+			if (steerStyle == 2 && horFlag != 0)
 			{
 				iTween.RotateTo(innerCar.gameObject, iTween.Hash("rotation", new Vector3(0, 0, 0), "time", rotTime * 1.5f, "easetype", iTween.EaseType.easeOutBack));
 				horFlag = 0;
