@@ -1265,7 +1265,7 @@ public class Player : Vehicle
 	/// <summary>
 	/// Decides whether a contact is front/back or side. It is true when the z gap between centres
 	/// is more than 80% of the combined half-lengths. For example, lengths 4 and 4 give a threshold
-	/// of 3.2. Despite the names, the "X" values here are measured along z.
+	/// of 3.2.
 	/// </summary>
 	bool isVertical(Transform plr, Transform opp)
 	{
@@ -1275,15 +1275,15 @@ public class Player : Vehicle
 		float oppOrWidth = opp.GetComponent<Collider>().bounds.size.x;
 		float oppOrLength = opp.GetComponent<Collider>().bounds.size.z;
 
-		float minXDist = plr.position.z - opp.position.z;
-		if(minXDist < 0)
+		float zGap = plr.position.z - opp.position.z;
+		if(zGap < 0)
 		{
-			minXDist = -minXDist;
+			zGap = -zGap;
 		}
 
-		float xDist =  plrOrLength/2 + oppOrLength/2;
+		float halfLengthSum =  plrOrLength/2 + oppOrLength/2;
 
-		if(minXDist > xDist * 0.8f)
+		if(zGap > halfLengthSum * 0.8f)
 		{
 			return true;
 		}
