@@ -251,8 +251,7 @@ public class GamePlay : MonoBehaviour
 		// nearest cycle. Example: 3 prefabs of 200 units give a cycle of 600; a track of 5000
 		// leaves 200, which is under 300, so the lap is 4800. A remainder of 400 would round up to
 		// 5400.
-		int fll = ll * ((MapManager.agent.trackLength / ll) + (rmndr > ll/2 ? 1 : 0));
-		lapLength = fll;
+		lapLength = ll * ((MapManager.agent.trackLength / ll) + (rmndr > ll/2 ? 1 : 0));
 		nextLapEnd = lapLength;
 		road_111.position = new Vector3(0,0,lapArch.position.z+road_111.GetComponent<Collider>().bounds.size.z*0.5f);
 
@@ -1228,8 +1227,7 @@ public class GamePlay : MonoBehaviour
 		if(seconds<10) {sec = "0" + seconds;}
 		if(millis<10) {mil = "0" + millis;}
 
-		string timeString1 = "" + timeString + ":" + sec + ":" + mil;
-		return timeString1;
+		return "" + timeString + ":" + sec + ":" + mil;
 	}
 
 	public void knockOutLastOne()
