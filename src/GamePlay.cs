@@ -1241,10 +1241,10 @@ public class GamePlay : MonoBehaviour
     }
 	public void popUpKOLabel ()
 	{
-		RectTransform localObject = Instantiate(koLabelPrefab, new Vector2 (Screen.width/2f, Screen.height*0.85f), koLabelPrefab.rotation) as RectTransform;
-		localObject.SetParent(gamePlayCanvases[0]);
-		localObject.localScale*=Screen.height/768f;
-		Text tempLabel = localObject.transform.GetComponent<Text>();
+		RectTransform koLabel = Instantiate(koLabelPrefab, new Vector2 (Screen.width/2f, Screen.height*0.85f), koLabelPrefab.rotation) as RectTransform;
+		koLabel.SetParent(gamePlayCanvases[0]);
+		koLabel.localScale*=Screen.height/768f;
+		Text tempLabel = koLabel.transform.GetComponent<Text>();
 		if(player.isKnockedOut==1) {tempLabel.text = "knocked-out";tempLabel.color = Color.red;}
 		else{tempLabel.text = "opponent "+(totalOpponents+1)+" knocked-out";tempLabel.color = Color.green;}
 	}
