@@ -224,7 +224,7 @@ public class LevelSelection : MonoBehaviour
 	
 	public void setScrollingEnabled(bool isEnabled)
 	{
-		((ScrollRect)transform.GetComponent<ScrollRect>()).enabled=isEnabled;
+		transform.GetComponent<ScrollRect>().enabled=isEnabled;
 		// animationFlag is 1 whenever scrolling is disabled, which LevelSelection's own alert flow
 		// relies on.
 		LevelSelection.agent.animationFlag=((isEnabled)?0:1);

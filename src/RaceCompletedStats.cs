@@ -479,7 +479,7 @@ public class RaceCompletedStats : MonoBehaviour {
 		mainScore.text = "" + finalScore;
 		score_3.text = "0";
 		// Fuel is read as 0 to 100 for the bar.
-		fuelBar.fillAmount = (float)GamePlay.agent.fuel / 100f;
+		fuelBar.fillAmount = GamePlay.agent.fuel / 100f;
 		statsBoxes[3].position = new Vector3(Screen.width * 1.5f + 0, statsBoxes[3].position.y, statsBoxes[3].position.z);
 		statsBoxes[3].gameObject.SetActive(true);
 		iTween.MoveTo(statsBoxes[3].gameObject, iTween.Hash("position", new Vector3(Screen.width / 2f, statsBoxes[3].position.y, statsBoxes[3].position.z),
@@ -647,7 +647,7 @@ public class RaceCompletedStats : MonoBehaviour {
 		score_2.text = "" + GamePlay.agent.coinsCollected;
 		mainScore.text = "" + finalScore;
 		score_3.text = "0";
-		fuelBar.fillAmount = (float)GamePlay.agent.fuel / 100f;
+		fuelBar.fillAmount = GamePlay.agent.fuel / 100f;
 		statsBoxes[3].position = new Vector3(Screen.width * 1.5f + 0, statsBoxes[3].position.y, statsBoxes[3].position.z);
 		statsBoxes[3].gameObject.SetActive(true);
 		iTween.MoveTo(statsBoxes[3].gameObject, iTween.Hash("position", new Vector3(Screen.width / 2f, statsBoxes[3].position.y, statsBoxes[3].position.z),
@@ -800,7 +800,7 @@ public class RaceCompletedStats : MonoBehaviour {
 		score_3.text = "0";
 		// In modes 3 and 4 the third box shows time. The bar is scaled to 180 seconds and uses the
 		// clock icon and the seconds sprite.
-		fuelBar.fillAmount = (float)GamePlay.agent.gameTime / 180f;
+		fuelBar.fillAmount = GamePlay.agent.gameTime / 180f;
 		thirdIcon.texture = clock;
 		fuelBar.sprite = secondsBar;
 		fuelBar.color = Color.gray;
@@ -948,7 +948,7 @@ public class RaceCompletedStats : MonoBehaviour {
 		score_2.text = "" + GamePlay.agent.coinsCollected;
 		mainScore.text = "" + finalScore;
 		score_3.text = "0";
-		fuelBar.fillAmount = (float)GamePlay.agent.gameTime / 180f;
+		fuelBar.fillAmount = GamePlay.agent.gameTime / 180f;
 		thirdIcon.texture = clock;
 		fuelBar.sprite = secondsBar;
 		fuelBar.color = Color.gray;
