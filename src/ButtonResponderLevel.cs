@@ -113,7 +113,7 @@ void respondToButtonClick()
 			print("*****");
 			// A copy of the lock graphic scales out as feedback for a click on a locked level, and
 			// the original stays in place.
-			Transform clone=(Transform)Instantiate(lockedSet);	
+			Transform clone=Instantiate(lockedSet);	
 			clone.position=lockedSet.position;
 			clone.localScale=lockedSet.lossyScale;
 			clone.parent = this.transform;

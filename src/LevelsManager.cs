@@ -96,7 +96,7 @@ public class LevelsManager : MonoBehaviour
 		// 30-level scan.
 		for(int i=1 ; i <= totalLevels ; i++)
 		{
-			tempButton = (RectTransform)Instantiate(levelButtonPrefab, transform);
+			tempButton = Instantiate(levelButtonPrefab, transform);
 			tempButton.anchoredPosition = new Vector2((i-1)*600, 0);
 			
 			ButtonResponderLevels buttonResponder = tempButton.transform.GetComponent<ButtonResponderLevels>();
@@ -251,7 +251,7 @@ public class LevelsManager : MonoBehaviour
 	
 	public void popUpLabel(Vector2 pos)
 	{
-		tempButton = (RectTransform)Instantiate(fadeLabelPrefab, pos, fadeLabelPrefab.rotation);
+		tempButton = Instantiate(fadeLabelPrefab, pos, fadeLabelPrefab.rotation);
 		tempButton.SetParent(transform.parent);
 		// Scales the label relative to a 768-pixel reference height.
 		tempButton.localScale = tempButton.localScale*(Screen.height/768f);
