@@ -535,9 +535,9 @@ public class RaceCompletedStats : MonoBehaviour {
 		yield return new WaitForSeconds(0.25f);
 		// A coin flies to the total counter only when something was earned.
 		if (finalScore > 0) {
-			Transform by = Instantiate(coinPrefab, coinIcons[0].position, Quaternion.identity) as Transform;
-			by.SetParent(badge.parent);
-			iTween.MoveTo(by.gameObject, iTween.Hash("position", coinIcons[4].position,
+			Transform coin = Instantiate(coinPrefab, coinIcons[0].position, Quaternion.identity) as Transform;
+			coin.SetParent(badge.parent);
+			iTween.MoveTo(coin.gameObject, iTween.Hash("position", coinIcons[4].position,
 			                                         "time", 0.35f,
 			                                         "easetype", iTween.EaseType.easeInBack));
 			totalCoinsLabel.text = "" + PlayerPrefs.GetInt("TotalCoins");
@@ -695,9 +695,9 @@ public class RaceCompletedStats : MonoBehaviour {
 		
 		yield return new WaitForSeconds(0.25f);
 		if (finalScore > 0) {
-			Transform by = Instantiate(coinPrefab, coinIcons[0].position, Quaternion.identity) as Transform;
-			by.SetParent(badge.parent);
-			iTween.MoveTo(by.gameObject, iTween.Hash("position", coinIcons[4].position,
+			Transform coin = Instantiate(coinPrefab, coinIcons[0].position, Quaternion.identity) as Transform;
+			coin.SetParent(badge.parent);
+			iTween.MoveTo(coin.gameObject, iTween.Hash("position", coinIcons[4].position,
 			                                         "time", 0.35f,
 			                                         "easetype", iTween.EaseType.easeInBack));
 			totalCoinsLabel.text = "" + PlayerPrefs.GetInt("TotalCoins");
@@ -849,9 +849,9 @@ public class RaceCompletedStats : MonoBehaviour {
 		
 		yield return new WaitForSeconds(0.25f);
 		if (finalScore > 0) {
-			Transform by = Instantiate(coinPrefab, coinIcons[0].position, Quaternion.identity) as Transform;
-			by.SetParent(badge.parent);
-			iTween.MoveTo(by.gameObject, iTween.Hash("position", coinIcons[4].position,
+			Transform coin = Instantiate(coinPrefab, coinIcons[0].position, Quaternion.identity) as Transform;
+			coin.SetParent(badge.parent);
+			iTween.MoveTo(coin.gameObject, iTween.Hash("position", coinIcons[4].position,
 			                                         "time", 0.35f,
 			                                         "easetype", iTween.EaseType.easeInBack));
 			totalCoinsLabel.text = "" + PlayerPrefs.GetInt("TotalCoins");
@@ -996,9 +996,9 @@ public class RaceCompletedStats : MonoBehaviour {
 		
 		yield return new WaitForSeconds(0.25f);
 		if (finalScore > 0) {
-			Transform by = Instantiate(coinPrefab, coinIcons[0].position, Quaternion.identity) as Transform;
-			by.SetParent(badge.parent);
-			iTween.MoveTo(by.gameObject, iTween.Hash("position", coinIcons[4].position,
+			Transform coin = Instantiate(coinPrefab, coinIcons[0].position, Quaternion.identity) as Transform;
+			coin.SetParent(badge.parent);
+			iTween.MoveTo(coin.gameObject, iTween.Hash("position", coinIcons[4].position,
 			                                         "time", 0.35f,
 			                                         "easetype", iTween.EaseType.easeInBack));
 			totalCoinsLabel.text = "" + PlayerPrefs.GetInt("TotalCoins");
