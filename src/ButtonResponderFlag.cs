@@ -50,7 +50,7 @@ public class ButtonResponderFlag : ButtonListener
 		print(GUIEvents.isAlertActived);
 		// Clicks are ignored while an alert is up; the enabled state set here also blocks input
 		// until the next allowed click.
-		isEnabled = GUIEvents.isAlertActived==0?true:false;
+		isEnabled = GUIEvents.isAlertActived==0;
 		if(isEnabled)
 		{
 			if(buttonNumber==0)

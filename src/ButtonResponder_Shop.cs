@@ -19,7 +19,7 @@ public class ButtonResponder_Shop : ButtonListener
 	{
 		print(GUIEvents.isAlertActived);
 		// Clicks do nothing while an alert is open, that is, while isAlertActived is not 0.
-		isEnabled = GUIEvents.isAlertActived == 0 ? true : false;
+		isEnabled = GUIEvents.isAlertActived == 0;
 
 		if(isEnabled) respondToButtonClick();
 	}
