@@ -392,40 +392,40 @@ public class GUIEvents : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// num &lt; 0 gives the locked text and num &gt; 0 the unlocked text: ±1, ±2 and ±5 select the
+	/// alertCode &lt; 0 gives the locked text and alertCode &gt; 0 the unlocked text: ±1, ±2 and ±5 select the
 	/// buttons; 3 is drift. The pop-up is placed 40 units above the button, and each tween starts
 	/// from scale zero.
 	/// </summary>
-	void PopUpAlert(int num)
+	void PopUpAlert(int alertCode)
 	{
 		Vector3 velocityPos = levelLockAlert.position;
 		// Stops any shrink tween that is still running so it cannot cancel this grow.
 		iTween.Stop(levelLockAlert.gameObject);
 		string levelLockDis =string.Empty;
 		
-		if(num==-1 || num==1)
+		if(alertCode==-1 || alertCode==1)
 		{
 			velocityPos = new Vector3(smashNCrashButton.position.x, smashNCrashButton.position.y+smashNCrashButton.sizeDelta.y+40,smashNCrashButton.position.z);
 			inProgress=1;
-			levelLockDis=num==-1?smashNCrashDisToUnlock:smashNCrashDis_Unlocked;
+			levelLockDis=alertCode==-1?smashNCrashDisToUnlock:smashNCrashDis_Unlocked;
 		}
-		else if(num==-2 ||num==2 ){
-			levelLockDis=num==-2?policeCrashDisTounlock:policeCrashDis_Unlocked;
+		else if(alertCode==-2 ||alertCode==2 ){
+			levelLockDis=alertCode==-2?policeCrashDisTounlock:policeCrashDis_Unlocked;
 			velocityPos= new Vector3(policeCrashButton.position.x, policeCrashButton.position.y+policeCrashButton.sizeDelta.y+40,policeCrashButton.position.z);
 			inProgress=2;
-		}else if(num==-5 ||num==5 ){
-			levelLockDis=num==-5?shootingDisToUnlock:shootingDis_Unlocked;
+		}else if(alertCode==-5 ||alertCode==5 ){
+			levelLockDis=alertCode==-5?shootingDisToUnlock:shootingDis_Unlocked;
 			velocityPos= new Vector3(shootingButton.position.x-90, shootingButton.position.y+shootingButton.sizeDelta.y+40,shootingButton.position.z);
 			inProgress=5;
-		}else if(num==3)
+		}else if(alertCode==3)
 		{
 			levelLockDis=drift_dis;
 			velocityPos= new Vector3(driftButton.position.x+50, driftButton.position.y+driftButton.sizeDelta.y+40,driftButton.position.z);
 		}
 		
 		// The unlock (buy) button shows only for the locked -1 and -2 pop-ups.
-		levelLockAlert.GetComponentInChildren<Button>().GetComponent<Image>().enabled=num<0 && num!=-5?true:false;
-		levelLockAlert.GetComponentInChildren<Button>().transform.GetChild(0).gameObject.SetActive(num<0 && num!=-5?true:false);
+		levelLockAlert.GetComponentInChildren<Button>().GetComponent<Image>().enabled=alertCode<0 && alertCode!=-5?true:false;
+		levelLockAlert.GetComponentInChildren<Button>().transform.GetChild(0).gameObject.SetActive(alertCode<0 && alertCode!=-5?true:false);
 			
 		levelLockAlert.transform.GetChild(0).GetComponent<Text>().text = levelLockDis;
 		levelLockAlert.localScale=Vector3.zero; 
