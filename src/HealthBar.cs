@@ -18,7 +18,6 @@ public class HealthBar : MonoBehaviour
 	void Update ()
 	{
 		// Health 3 is treated as full, e.g. 2 gives a fill of about 0.67.
-		float fillValue =  GamePlay.agent.health/3;
-		img.fillAmount = fillValue;
+		img.fillAmount = GamePlay.agent.health/3;
 	}
 }
