@@ -134,9 +134,9 @@ public class AkTextUpdater : MonoBehaviour {
 			if (s<10)
 				S="0"+s;
 			
-			string str1="";
+			string timeText="";
 			{
-				str1 = ""+M+"."+S+"."+ss;
+				timeText = ""+M+"."+S+"."+ss;
 			}
 			
 			float time = Time.realtimeSinceStartup;
@@ -144,8 +144,8 @@ public class AkTextUpdater : MonoBehaviour {
 			if(time > lastInterval + updateInterval)
 			{
 				lastInterval = time;
-				if(textComponent.text!=""+str1){
-					textComponent.text=""+str1;
+				if(textComponent.text!=""+timeText){
+					textComponent.text=""+timeText;
 				}
 			}
 		}
