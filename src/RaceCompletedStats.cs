@@ -538,8 +538,8 @@ public class RaceCompletedStats : MonoBehaviour {
 			Transform coin = Instantiate(coinPrefab, coinIcons[0].position, Quaternion.identity) as Transform;
 			coin.SetParent(badge.parent);
 			iTween.MoveTo(coin.gameObject, iTween.Hash("position", coinIcons[4].position,
-			                                         "time", 0.35f,
-			                                         "easetype", iTween.EaseType.easeInBack));
+			                                           "time", 0.35f,
+			                                           "easetype", iTween.EaseType.easeInBack));
 			totalCoinsLabel.text = "" + PlayerPrefs.GetInt("TotalCoins");
 		}
 		
@@ -698,8 +698,8 @@ public class RaceCompletedStats : MonoBehaviour {
 			Transform coin = Instantiate(coinPrefab, coinIcons[0].position, Quaternion.identity) as Transform;
 			coin.SetParent(badge.parent);
 			iTween.MoveTo(coin.gameObject, iTween.Hash("position", coinIcons[4].position,
-			                                         "time", 0.35f,
-			                                         "easetype", iTween.EaseType.easeInBack));
+			                                           "time", 0.35f,
+			                                           "easetype", iTween.EaseType.easeInBack));
 			totalCoinsLabel.text = "" + PlayerPrefs.GetInt("TotalCoins");
 		}
 		
@@ -852,8 +852,8 @@ public class RaceCompletedStats : MonoBehaviour {
 			Transform coin = Instantiate(coinPrefab, coinIcons[0].position, Quaternion.identity) as Transform;
 			coin.SetParent(badge.parent);
 			iTween.MoveTo(coin.gameObject, iTween.Hash("position", coinIcons[4].position,
-			                                         "time", 0.35f,
-			                                         "easetype", iTween.EaseType.easeInBack));
+			                                           "time", 0.35f,
+			                                           "easetype", iTween.EaseType.easeInBack));
 			totalCoinsLabel.text = "" + PlayerPrefs.GetInt("TotalCoins");
 		}
 		
@@ -999,8 +999,8 @@ public class RaceCompletedStats : MonoBehaviour {
 			Transform coin = Instantiate(coinPrefab, coinIcons[0].position, Quaternion.identity) as Transform;
 			coin.SetParent(badge.parent);
 			iTween.MoveTo(coin.gameObject, iTween.Hash("position", coinIcons[4].position,
-			                                         "time", 0.35f,
-			                                         "easetype", iTween.EaseType.easeInBack));
+			                                           "time", 0.35f,
+			                                           "easetype", iTween.EaseType.easeInBack));
 			totalCoinsLabel.text = "" + PlayerPrefs.GetInt("TotalCoins");
 		}
 		
