@@ -259,7 +259,7 @@ public class LevelSelection : MonoBehaviour
 	}
 	
 	
-	public void PopUpAlert(RectTransform _btn,int num)
+	public void PopUpAlert(RectTransform _btn,int buttonNumber)
 	{
 		Vector3 actualPos = alert.position;
 		iTween.Stop (alert.gameObject);
